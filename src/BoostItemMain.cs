@@ -1,0 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene root for the boost item screen; it also advances the tutorial state and shows the tutorial
+/// when needed.
+/// </summary>
+public class BoostItemMain : SingletonBehaviour<BoostItemMain>
+{
+    public UIRoot uiRoot { get; private set; }
+
+    void Awake ()
+	{
+		// A duplicate instance destroys its own GameObject so that only the first BoostItemMain
+		// stays.
+		if ( this != Instance ) {
+			Object.Destroy( this.gameObject );
+			return;
+		}
+
+        GameObject camera = GameObject.Find("boostItem");
+        uiRoot = camera.GetComponent<UIRoot>();
+
+		UserConfig.ConfigTutorial tutorial = ResourceSingletonBehavior<UserConfig>.Instance.Tutorial;
+
+		// チュートリアルのフラグが全部たっていたらスキップ
+		if ( !tutorial.boostItemFlag ) {
+			// The tutorial is shown the first time, before boostItemFlag is set.
+			Object go = Resources.Load( "prefab/boostItem/BoostItemTutorial" );
+			Object.Instantiate( go );
+		}
+
+		bool isDirty = false;
+		// Home tutorial step 9 is moved to 10 once this screen is reached.
+		if ( tutorial.homeState == 9 ) {
+			tutorial.homeState = 10;
+			isDirty = true;
+		}
+
+		if ( !tutorial.skillGameFlag ) {
+			if ( tutorial.skillStatusFlag || tutorial.skillNewFlag ) {
+				tutorial.skillGameFlag = true;
+				isDirty = true;
+			}
+		}
+		
+		if ( isDirty ) {
+			ResourceSingletonBehavior<UserConfig>.Instance.SaveTutorial();
+		}
+
+        // Once the main tutorial is done, the tutorial is shown one more time for its closing
+        // message; the flag is set in memory, but this block runs after the save above, so it is
+        // not saved here.
+        if (tutorial.boostItemFlag && !tutorial.boostItemLastMsgFlag)
+        {
+            Object go = Resources.Load("prefab/boostItem/BoostItemTutorial");
+            Object.Instantiate(go);
+            tutorial.boostItemLastMsgFlag = true;
+            isDirty = true;
+        }
+
+        ResourceSingletonBehavior<IMobileAd>.Instance.DestroyAD(ResourceSingletonBehavior<IMobileAd>.Instance.getConstIcon());
+    }
+
+    void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class SweatMove : MonoBehaviour
+{
+	private float time;
+	private bool s = true; 
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		time += Time.deltaTime;
+
+		// Every 0.2 seconds the sprite flips between 180 and 0 degrees about Y, making a flicker.
+		if (time > 0.2) {
+			if (s) {
+				transform.localRotation = Quaternion.AngleAxis (180f, new Vector3 (0f, 1f, 0f));
+				s = false;
+			} else {
+				transform.localRotation = Quaternion.AngleAxis (0f, new Vector3 (0f, 1f, 0f));
+				s = true;
+			}
+			time = 0f;
+		}
+	}
+}

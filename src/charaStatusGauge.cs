@@ -1,0 +1,89 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Sets a character's status label and gauge once, at Start, from CharaGrowthManager.getStatus.
+/// </summary>
+public class charaStatusGauge : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+        viewStatus();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    // ゲージと対応するメッセージを表示する.
+    void viewStatus()
+    {
+        GameObject Character = this.gameObject;
+        Dictionary<float, string> createData = CharaGrowthManager.Instance.getStatus(Character);
+
+        // 件数分だけ処理するがDictionaryには1件しか入っていないので以下の方法でOK.
+        float no = 0;
+        string Message = null;      // メッセージ
+        // If there is more than one entry, the last one seen wins; an empty result leaves the
+        // gauge at 0 and the label null.
+        foreach (KeyValuePair<float, string> row in createData)
+        {
+            Message = row.Value;
+            no = row.Key;
+        }
+
+        // 対応するメッセージを表示.
+        Transform textLabel = getViewObj(Character, "label");
+        chengText(textLabel, Message);
+
+        //ゲージを該当のゲージ数まで伸ばす.
+        Transform gaugeLimit = getViewObj(Character, "bar");
+        // The key is passed straight to fillAmount, so it has to be a 0 to 1 ratio, not a
+        // percentage.
+        createGage(gaugeLimit, no);
+
+
+    }
+    
+    // ラベルの文章を表示.
+    void chengText(Transform child, string labelValue)
+    {
+        // Componentの詳細などはUnityのリファレンスに載ってます.
+        if (child != null)
+        {
+            // Throws if the label child exists but has no UILabel.
+            UILabel childUILabel = child.GetComponent("UILabel") as UILabel;
+
+            //コンポーネントをつかって, ラベルのテキストを切り替える.。
+            childUILabel.text = labelValue;
+        }
+    }
+
+
+    // 表示する情報が入っているオブジェクトを取得.
+    Transform getViewObj(GameObject obj, string childName)
+    {
+        // 子孫要素を取得.
+        Transform child = obj.transform.FindChild(childName);
+        return child;
+    }
+
+    //  ゲージを処理する.ゲージのTransform、現在の割合を引数にする.
+    void createGage(Transform child, float n)
+    {
+        // コンポーネントの切り替え.
+        UISprite childSprite = child.GetComponent("UISprite") as UISprite;
+
+        // スプライトがあるか.
+        if (childSprite != null)
+        {
+            // Unlike LevelGauge, this value is not divided by 100.
+            childSprite.fillAmount=n;
+
+        }
+    }
+
+}
