@@ -255,7 +255,7 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     void InvocationBoost(string boostNmae){
         if(boostNmae != null){
             // Every non-null name is logged, including names the switch ignores.
-            S3Manager.Instance.kpiHistoryPlayItem(boostNmae, "BoostItemManager", "InvocationBoost");
+            S3Manager.Instance.kpiHistoryPlayItem(boostNmae, new string[] { "BoostItemManager", "InvocationBoost" });
 
             switch (boostNmae){
             case "+time":

@@ -435,7 +435,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 		case CTRLMODE.SCROLL :
 			timeStop = true;
 
-			if( stageCtrl.ctrlMode == STAGECTRLMODE.NONE && playerUnit.ctrlMode == PLAYERCTRLMODE.NORMAL ) {
+			if( stageCtrl.ctrlMode == CTRLMODE.NORMAL && playerUnit.ctrlMode == CTRLMODE.NORMAL ) {
 				ctrlMode = CTRLMODE.NORMAL;
 				ctrlModeCP = ctrlMode;
 				timeStop = false;

@@ -130,7 +130,7 @@ public class ItemAppleCtrl : ItemCtrl {
 			Destroy(this.gameObject);
 		}else{
 			pos += speed * Time.deltaTime * vec.normalized;
-			if (gm.ctrlModeCP == GameMain.CTRLMODE.SCROLL) {
+			if (gm.ctrlModeCP == CTRLMODE.SCROLL) {
 				// In scroll mode the scroll speed is added along the same direction so the apple
 				// still catches the moving counter.
 				pos += GameParameter.instance.scrollSpeed * Time.deltaTime * vec.normalized;

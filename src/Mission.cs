@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 public class Mission : ResourceSingletonBehavior<Mission>
 {
+	// Values of getViewText's type argument.
+	public enum MISSION_CONF_DATA
+	{
+		REWORD = 1,
+		ADDITIONAL_MISSION_NO = 4,
+	}
+
 	private int missionNo = 0;
 	private int clearMissionNo = 0;
 	void Awake()

@@ -1,6 +1,14 @@
 using UnityEngine;
 
 /// <summary>
+/// A state used by a player unit, providing per-frame update and run entry points.
+/// </summary>
+public interface PlayerUnitState {
+	void update();
+	void run();
+}
+
+/// <summary>
 /// Empty state hooks; moveSpeed is not read in this class.
 /// </summary>
 public class PlayerUnitStateNormal : PlayerUnitState

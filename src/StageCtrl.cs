@@ -173,7 +173,7 @@ public class StageCtrl : MonoBehaviour {
 		return mapList[in_y].block[in_x].getPos();
 	}
 
-	public bool setBlockBreak( int x, int y, bool instantDeath, bool breakSound ) {
+	public bool setBlockBreak( int x, int y, bool instantDeath = false, bool breakSound = true ) {
 		// 範囲外
 		if (x<0||y<0||blockMax<=x||lineMax<=y) {
 			return false;

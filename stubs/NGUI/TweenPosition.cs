@@ -1,0 +1,3 @@
+// Stand-in for NGUI's TweenPosition: a UITweener that only keeps time.
+public class TweenPosition : UITweener {
+}

@@ -1,0 +1,3 @@
+// Stand-in for NGUI's TweenRotation: a UITweener that only keeps time.
+public class TweenRotation : UITweener {
+}
