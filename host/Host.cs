@@ -107,9 +107,9 @@ public class Host {
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	// One command line; returns false for quit.
+	// One command line (a path with spaces goes in quotes); returns false for quit.
 	public bool Run(string line) {
-		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] w = Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
 		string rest = line.Trim().Substring(w[0].Length).Trim();
 		GameObject go;
