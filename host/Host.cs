@@ -38,7 +38,7 @@ public class Host {
 		typeof(GameScore).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(typeof(GameScore), true));
 	}
 
-	// Reads every table: "[scene NAME]" or "[prefab PATH]" opens a table, then lines
+	// Reads every table: "[scene NAME]" or "[prefab PATH]" opens a table (or goes on with one opened in another file), then lines
 	// "path: Component Component(field=value; field=@resource) #Tag -inactive pos=x,y,z scale=x,y,z".
 	static void LoadTables() {
 		Engine.Scenes.Clear();
@@ -53,8 +53,8 @@ public class Host {
 				if (line.Length == 0 || line.StartsWith("//")) continue;
 				Match head = Regex.Match(line, @"^\[(scene|prefab) (.+)\]$");
 				if (head.Success) {
-					table = new List<Blueprint>();
-					(head.Groups[1].Value == "scene" ? Engine.Scenes : Engine.Prefabs)[head.Groups[2].Value] = table;
+					Dictionary<string, List<Blueprint>> tables = head.Groups[1].Value == "scene" ? Engine.Scenes : Engine.Prefabs;
+					if (!tables.TryGetValue(head.Groups[2].Value, out table)) tables[head.Groups[2].Value] = table = new List<Blueprint>();
 					continue;
 				}
 				int colon = line.IndexOf(':');
