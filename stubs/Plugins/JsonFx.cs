@@ -4,8 +4,10 @@ using Newtonsoft.Json;
 namespace JsonFx.Json {
 	static class JsonFxSettings {
 		// Replace: a constructor that fills a list must not have the saved items appended to it.
+		// JsonFx writes non-ASCII characters as \uXXXX escapes (the save files are ASCII).
 		public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings {
-			ObjectCreationHandling = ObjectCreationHandling.Replace
+			ObjectCreationHandling = ObjectCreationHandling.Replace,
+			StringEscapeHandling = StringEscapeHandling.EscapeNonAscii
 		};
 	}
 
