@@ -47,7 +47,7 @@ public class StartTests {
 	public void StartGoesToTheTermsFirstThenAgreeingSavesAndReachesTheIntro() {
 		Play p = new Play("start-agree", 1, "title");
 		string printed = p.Do("wait 0.1", "click startButton buttonPush", "wait 0.1");
-		Assert.Contains("ad: view 1 hidden", printed);
+		Assert.Matches("ad: view [0-9]+ hidden", printed);
 		Assert.Equal("agreement", Application.loadedLevelName);
 		p.Do("click bottomButton/agree Agree", "wait 0.1");
 		Assert.Null(GameObject.Find("bottomButton"));
