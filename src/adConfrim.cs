@@ -97,9 +97,10 @@ public class adConfrim : MonoBehaviour {
 						button.normalSprite = button.name;
 
 
-						// Clears the ad credit keyed by the button name so declining leaves no
-						// boost applied.
+						// Clears the ad credit and the selection keyed by the button name so declining
+						// leaves no boost applied.
 						ResourceSingletonBehavior<BoostItemManager>.Instance.setAppleCredit(button.name, false );	
+						ResourceSingletonBehavior<BoostItemManager>.Instance.setItemSelected(button.name, true );
 								
 				}
 				GameObject sGbj = GameObject.Find ("selectItemText");				

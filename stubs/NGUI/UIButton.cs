@@ -15,9 +15,14 @@ public class UIButton : UIButtonColor {
 		get { return clickList; }
 	}
 
+	// As in NGUI, the button's own sprite follows while it shows the normal sprite or the button is enabled.
 	public string normalSprite {
 		get { return buttonNormalSprite; }
-		set { buttonNormalSprite = value; }
+		set {
+			UISprite[] sprites = GetComponents<UISprite>();
+			if (sprites.Length > 0 && (sprites[0].spriteName == buttonNormalSprite || isEnabled)) sprites[0].spriteName = value;
+			buttonNormalSprite = value;
+		}
 	}
 
 	// The collider on the same object decides, as it is what takes the touch.
