@@ -42,6 +42,8 @@ public class SkillBoostTests {
 		Assert.False(Sprite("skill01/selected").enabled);
 		Assert.Equal("ほしがふえるよ", Play.Label("selectSkillText"));
 		Assert.Contains("\"skillID\":4", p.Do("save userChara"));
+		Assert.False(UserData.Instance.GetUserSkill(4).newFlg);
+		Assert.False(Play.Find("skill04/new").activeSelf);
 		Assert.Equal("skill04", Sprite("skillPopUP(Clone)/skillIcon").spriteName);
 		Assert.Equal("ほしがふえるよ", Play.Label("skillPopUP(Clone)/skillName"));
 		Assert.Equal("クッキーとチョコをボムブロックに変えるよ", Play.Label("skillPopUP(Clone)/skillText"));
