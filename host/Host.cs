@@ -130,8 +130,9 @@ public class Host {
 		case "click":
 			if ((go = Target(w[1])) == null) break;
 			Collider col = go.GetComponents<Collider>().FirstOrDefault();
-			if (!go.activeInHierarchy || col != null && !col.enabled) { Engine.Print("ignored: " + w[1]); break; }
-			UIButton.current = go.GetComponents<UIButton>().FirstOrDefault();
+			UIButton button = go.GetComponents<UIButton>().FirstOrDefault();
+			if (!go.activeInHierarchy || col != null && !col.enabled || button != null && !button.enabled) { Engine.Print("ignored: " + w[1]); break; }
+			UIButton.current = button;
 			if (UIButton.current != null) EventDelegate.Execute(UIButton.current.onClick);
 			go.SendMessage("OnClick");
 			if (w.Length > 2 && !CallUp(go, w[2])) Engine.Print("no method " + w[2]);
@@ -139,6 +140,7 @@ public class Host {
 			break;
 		case "press":
 			if ((go = Target(w[1])) == null) break;
+			if (go.GetComponents<Collider>().Any(c => !c.enabled)) { Engine.Print("ignored: " + w[1]); break; }
 			pressed = go;
 			go.SendMessage("OnPress", true);
 			Engine.Frame();

@@ -29,10 +29,11 @@ public abstract class SkillBlockCtrl : SkillCtrl {
 		ResourceSingletonBehavior<PlaySound>.Instance.sePlay("SE_008");
 		for(int i=0; i<num; ++i){
 			if(targetList.Count <= 0){ break; }
-			// The chosen block stays in the list, so the same block can be picked again and fewer
-			// than num blocks may change.
+			// The chosen block leaves the list: picked again once replaced (no object, position zero),
+			// it would put a new block in the empty cell at the screen centre.
 			int index = Random.Range(0, targetList.Count);
 			BlockData target = targetList[index];
+			targetList.RemoveAt(index);
 			stageCtrl.changeBlock(target, changeBlockType);
 		}
 	}
