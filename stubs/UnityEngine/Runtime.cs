@@ -65,15 +65,16 @@ namespace UnityEngine {
 		public static ScreenOrientation orientation { get; set; }
 	}
 
-	// Screen pixels map to world units centred on the screen: x -270..270, y -480..480.
+	// Screen pixels map to world units centred on the screen, orthographicSize units to half the height: x -270..270, y -480..480 at 480.
 	public sealed class Camera : Behaviour {
 		public float orthographicSize = 480;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main {
 			get { return Engine.components.OfType<Camera>().FirstOrDefault(c => c.Running && c.tag == "MainCamera"); }
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, p.z); }
+		float Units { get { return orthographicSize / (Screen.height / 2f); } }
+		public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3((p.x - Screen.width / 2f) * Units, (p.y - Screen.height / 2f) * Units, p.z); }
+		public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x / Units + Screen.width / 2f, p.y / Units + Screen.height / 2f, p.z); }
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 	}
 
@@ -105,7 +106,7 @@ namespace UnityEngine {
 		public string text;
 	}
 	public class GUI {
-		public static void Label(Rect position, string text) { }
+		public static void Label(Rect position, string text) { Engine.Print("gui: " + text); }
 	}
 
 	public sealed class AudioSource : Behaviour {
