@@ -31,11 +31,11 @@ public class IMobileSdkAdsUnityPlugin : MonoBehaviour {
 		Engine.Print("ad: register inline spot " + spotId);
 	}
 
-	// The observer hears imobileSdkAdsSpotDidReady(spotId) on the next frame.
+	// The observer hears imobileSdkAdsSpotDidReady(spotId) on the next frame; a spot not given is never ready.
 	public static void start(string spotId) {
 		Engine.Print("ad: start spot " + spotId);
 		Engine.NextFrame(() => {
-			if (observerName == null) {
+			if (observerName == null || spotId == null) {
 				return;
 			}
 			GameObject observer = GameObject.Find(observerName);

@@ -120,12 +120,17 @@ namespace UnityEngine {
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public void SetParent(Transform p, bool worldPositionStays = true) {
-			Vector3 pos = position;
+			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			parentTransform?.children.Remove(this);
 			parentTransform = p;
 			if (p != null) { p.children.Add(this); p.gameObject.childNames.Add(gameObject.name); }
-			if (worldPositionStays) { position = pos; rotation = rot; }
+			if (worldPositionStays) {
+				Vector3 s = ParentScale;
+				localScale = new Vector3(s.x == 0 ? 0 : scale.x / s.x, s.y == 0 ? 0 : scale.y / s.y, s.z == 0 ? 0 : scale.z / s.z);
+				position = pos;
+				rotation = rot;
+			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count(c => !c.destroyed); } }
