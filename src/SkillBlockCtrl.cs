@@ -29,8 +29,7 @@ public abstract class SkillBlockCtrl : SkillCtrl {
 		ResourceSingletonBehavior<PlaySound>.Instance.sePlay("SE_008");
 		for(int i=0; i<num; ++i){
 			if(targetList.Count <= 0){ break; }
-			// The chosen block leaves the list: picked again once replaced (no object, position zero),
-			// it would put a new block in the empty cell at the screen centre.
+			// The chosen block leaves the list, so each pick changes another block.
 			int index = Random.Range(0, targetList.Count);
 			BlockData target = targetList[index];
 			targetList.RemoveAt(index);
