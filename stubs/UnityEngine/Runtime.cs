@@ -46,7 +46,7 @@ namespace UnityEngine {
 			if (down) downFrame = Engine.FrameCount + 1; else upFrame = Engine.FrameCount + 1;
 		}
 		public static void PressKey(KeyCode key) { keys[key] = Engine.FrameCount + 1; }
-		public static bool GetMouseButton(int button) { return button == 0 && (held || upFrame == Engine.FrameCount); }
+		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame == Engine.FrameCount; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame == Engine.FrameCount; }
 		public static bool GetKey(KeyCode key) { return keys.TryGetValue(key, out int f) && f == Engine.FrameCount; }
