@@ -38,7 +38,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return self; } }
 		public bool activeInHierarchy { get { return self && !asset && (trans.parent == null || trans.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value) {
 			if (self == value) return;
@@ -146,7 +145,6 @@ namespace UnityEngine {
 			set { localRotation = parentTransform == null ? value : parentTransform.rotation.inverse * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return Vector3.Scale(ParentScale, localScale); } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
@@ -158,7 +156,6 @@ namespace UnityEngine {
 		}
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 		public void Rotate(Vector3 e) { Rotate(e.x, e.y, e.z); }
-		public void Translate(Vector3 v) { localPosition += v; }
 
 		public Transform FindChild(string path) { return Find(path); }
 		public Transform Find(string path) {

@@ -49,10 +49,8 @@ namespace UnityEngine {
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public void SendMessage(string method, object arg = null) { owner.SendMessage(method, arg); }
 		internal virtual bool Running { get { return !destroyed && owner.activeInHierarchy; } }
 	}
 
@@ -66,13 +64,11 @@ namespace UnityEngine {
 				if (awoken && !destroyed && owner.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return on && Running; } }
 		internal override bool Running { get { return on && base.Running; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
 		public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Timed { target = this, method = method, time = Time.time + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine co = new Coroutine { owner = this };
 			co.stack.Push(routine);
@@ -80,8 +76,6 @@ namespace UnityEngine {
 			Engine.Step(co);
 			return co;
 		}
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Coroutine {

@@ -180,10 +180,8 @@ namespace UnityEngine {
 		public string text { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public string url { get; private set; }
 		static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		public WWW(string url) {
-			this.url = url;
 			try {
 				if (url.StartsWith("file://")) text = File.ReadAllText(new Uri(url).LocalPath);
 				else {
@@ -206,7 +204,7 @@ namespace UnityEngine {
 	public sealed class TouchScreenKeyboard {
 		public static TouchScreenKeyboard last;
 		public string text;
-		public bool done, active = true;
+		public bool done;
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) {
 			Engine.Print("keyboard: open");
 			return last = new TouchScreenKeyboard { text = text };
