@@ -2,9 +2,9 @@ public class AppleTree : UnityEngine.MonoBehaviour
 {
 
 	/// <summary>
-	/// Regrow period in DateTime ticks (100 ns each): 10,800,000,000 ticks is 3 hours per apple.
+	/// Regrow period in DateTime ticks (100 ns each): 108,000,000,000 ticks is 3 hours per apple.
 	/// </summary>
-	public const long POP_TIME = 10800000000L;
+	public const long POP_TIME = 108000000000L;
 	public bool isAppleHarvest { get; private set; }
 	/// <summary>
 	/// Golden chance in percent: Range(0, 10000) below RATIO*100 gives 1/100 per popped apple.

@@ -37,8 +37,8 @@ public class HomeApple : MonoBehaviour {
 
 		this.state = HomeApple.STATE.WAIT;
 		this.speed = DEFAULT_SPEED;
-		// The default number of apples one harvested apple adds to its box.
-		this.holdCount = 10;
+		// A harvested apple adds 10 to its box, a golden one 1; apples picked from a box set their own.
+		this.holdCount = ( this.type == ItemData.TYPE.GOLDEN_APPLE ) ? 1 : 10;
 		
 		animator = GetComponent<Animator>();
 		

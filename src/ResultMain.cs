@@ -112,8 +112,8 @@ public class ResultMain : SingletonBehaviour<ResultMain> {
 	/// </summary>
 	private void snsIncentive(){
 		if(snsMessage == false){
-			// The golden apple is added in memory only; nothing here saves it.
 			ResourceSingletonBehavior<UserData>.Instance.Common.goldenApple++;
+			ResourceSingletonBehavior<UserData>.Instance.SaveCommon();
 		}
 	}
 }

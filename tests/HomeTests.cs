@@ -71,7 +71,7 @@ public class HomeTests {
 
 	[Fact]
 	public void PressingTheTreeSchedulesThePushAndItsReleaseHarvestsTheApples() {
-		Play p = Home("home-tree");
+		Play p = Home("home-tree", 1, () => User.Common.treeAppleList = new[] { 1, 1, 1, 1, 2 }.ToList());
 		Assert.Equal(5, Count("AppleTree/AppleList"));
 		long planted = User.Common.treeUpdateTime;
 		string printed = p.Do("press AppleTree", "release");
@@ -80,10 +80,10 @@ public class HomeTests {
 		Assert.Equal(3, Count("AppleTree/AppleList"));
 		p.Do("wait 0.1");
 		Assert.Equal(0, Count("AppleTree/AppleList"));
-		Assert.Contains("\"apple\":450,\"goldenApple\":1,\"selectCharaID\":1,\"skillExp\":0,\"treeAppleList\":[]", p.Do("save userCommon"));
+		Assert.Contains("\"apple\":440,\"goldenApple\":2,\"selectCharaID\":1,\"skillExp\":0,\"treeAppleList\":[]", p.Do("save userCommon"));
 		Assert.True(User.Common.treeUpdateTime > planted);
 		Fly(p);
-		Assert.Equal("450", Play.Label("AppleBox/Label"));
+		Assert.Equal(new[] { "440", "2" }, new[] { Play.Label("AppleBox/Label"), Play.Label("GoldenAppleBox/Label") });
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -91,7 +91,7 @@ public class HomeTests {
 	// the tree is full; a clock set back empties the tree.
 	[Fact]
 	public void TreeRegrowthFollowsTheClock() {
-		long now = DateTime.UtcNow.Ticks, pop = AppleTree.POP_TIME;
+		long now = DateTime.UtcNow.Ticks, pop = TimeSpan.TicksPerHour * 3;
 		Play p = Home("home-regrow", 27, () => User.Common.treeUpdateTime = now - pop * 6);
 		Assert.Equal(new[] { 1, 1, 1, 1, 2 }, User.Common.treeAppleList);
 		Assert.Single(Names("AppleTree/AppleList"), n => n == "GoldenApple(Clone)");

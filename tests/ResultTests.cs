@@ -148,7 +148,7 @@ public class ResultTests {
 		Assert.DoesNotContain(" ", printed.Split('\n').Single(l => l.StartsWith("open url: ")).Substring(10));
 		Assert.Equal("くっきーくらっしゅ でリンゴ12コをあつめたよ！ひとみは[ねぼけまなこ]、けなみは[生まれたて]、そしておなかは[はらぺこ]のとってもいい子！ #くっきーくらっしゅ",
 			Url(printed, "http://line.me/R/msg/text/?"));
-		Assert.Equal(golden + 1, UserData.Instance.Common.goldenApple);
+		Assert.Contains("\"goldenApple\":" + (golden + 1) + ",", p.Do("save userCommon"));
 		Assert.False(Shown("lineBtn") || Shown("twitterBtn") || Shown("snsIncentiveSprite"));
 		// A later share (Twitter) opens its own URL and gives nothing more.
 		printed = p.Do("event \"UI Root\" snsMessageTwitter");

@@ -76,16 +76,23 @@ public class StartTests {
 	[Fact]
 	public void IntroStepsThenADoubleClickReachesHome() {
 		Play p = new Play("start-intro", 1, "intro");
-		p.Do("wait 2.9");
+		// The falling apple starts scene 2 about a second in.
+		p.Do("wait 0.9");
+		Assert.False(Play.Find("scene2").activeSelf);
+		p.Do("wait 0.4");
+		Assert.True(Play.Find("scene2").activeSelf);
+		p.Do("wait 1.6");
 		Assert.NotNull(GameObject.Find("bg1"));
 		Assert.False(Play.Find("bg2").activeSelf);
 		p.Do("wait 0.2");
 		Assert.Null(GameObject.Find("bg1"));
 		Assert.True(Play.Find("bg2").activeSelf);
-		p.Do("event \"UI Root\" StartScene4", "event \"UI Root\" OverMovie");
+		// Scene 4: ham4 walks down for about 5 s, then the movie is over.
+		p.Do("event \"UI Root\" StartScene4", "wait 4.4");
 		Assert.True(Play.Find("bg4").activeSelf);
+		Assert.False(Play.Find("white").activeSelf);
+		p.Do("wait 0.4");
 		Assert.True(Play.Find("white").activeSelf);
-		Assert.False(Play.Find("scene2").activeSelf);
 		p.Do("dblclick \"UI Root\"", "wait 0.1");
 		Assert.Equal("home", Application.loadedLevelName);
 	}
