@@ -42,14 +42,9 @@ public class BoostItemMain : SingletonBehaviour<BoostItemMain>
 				isDirty = true;
 			}
 		}
-		
-		if ( isDirty ) {
-			ResourceSingletonBehavior<UserConfig>.Instance.SaveTutorial();
-		}
 
         // Once the main tutorial is done, the tutorial is shown one more time for its closing
-        // message; the flag is set in memory, but this block runs after the save above, so it is
-        // not saved here.
+        // message, and the flag is saved below.
         if (tutorial.boostItemFlag && !tutorial.boostItemLastMsgFlag)
         {
             Object go = Resources.Load("prefab/boostItem/BoostItemTutorial");
@@ -57,6 +52,10 @@ public class BoostItemMain : SingletonBehaviour<BoostItemMain>
             tutorial.boostItemLastMsgFlag = true;
             isDirty = true;
         }
+		
+		if ( isDirty ) {
+			ResourceSingletonBehavior<UserConfig>.Instance.SaveTutorial();
+		}
 
         ResourceSingletonBehavior<IMobileAd>.Instance.DestroyAD(ResourceSingletonBehavior<IMobileAd>.Instance.getConstIcon());
     }

@@ -8,9 +8,10 @@ using UnityEngine;
 public class PlayerUnit : MonoBehaviour {
 
 	/// <summary>
-	/// Pixels per 60 fps frame: 320 / 60 ≈ 5.33, so about 320 px per second.
+	/// Pixels per 60 fps frame: 320 / 60 ≈ 5.33, so about 320 px per second; the +speed boost
+	/// makes it 1.5 times.
 	/// </summary>
-	private const float speed = 320.0f / 60.0f;
+	private float speed = 320.0f / 60.0f;
 	private GameObject unitObj;
 	private Animator unitAnimator;
 	private Vector3 size;
@@ -314,6 +315,6 @@ public class PlayerUnit : MonoBehaviour {
 	
 	public void changeBoostSpeed()
 	{
-		
+		speed *= 1.5f;
 	}
 }

@@ -263,7 +263,6 @@ public class skillSelect : MonoBehaviour {
 	 */
 	private void newEnabled(UIButton button){
 
-		this.downNewFlg (button.name);
 		this.setNew ();
 		UILabel lbl = (button.transform.FindChild("new")).GetComponent<UILabel>();
 		lbl.gameObject.SetActive (false);

@@ -202,6 +202,9 @@ public class RoundExtraTests {
 		Assert.Equal(ResourceSingletonBehavior<Parameter>.Instance.chocoAndBombRandTbl, Table());
 		for (int y = 12; y < Stage.lineMax; y++) Assert.DoesNotContain(Stage.getLineData(y).block, b => b.type == BlockData.TYPE.NORMAL);
 		Assert.True(Pet.getUnitAnimator().GetBool("isBoost"));
+		float x = Pet.transform.position.x;
+		p.Do("wait 0.1");
+		Assert.Equal(x + 48f, Pet.transform.position.x, 1);
 		Assert.Equal(1, GameScore.instance.hamuketu);
 		Assert.True(Shown("HamuketuGauge_01"));
 		Assert.Equal(1.1f, Main.adBoost, 3);
@@ -273,9 +276,16 @@ public class RoundExtraTests {
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Skill 2, learnt and not used yet, is chosen in skill select and the round started from the boost screen.
 	[Fact]
 	public void TapHintAfterFourIdleSecondsAndNewSkillGuideWhenTheGaugeFills() {
-		Play p = Round("tutorial-new", 2, setup: () => UserConfig.Instance.Tutorial.gameFirstBlock = true);
+		Play p = new Play("tutorial-new", 1);
+		UserConfig.ConfigTutorial t = UserConfig.Instance.Tutorial;
+		t.gameFirstInfo = t.gameFirstFever = t.gameFirstSkill = t.gameFirstBlock = true;
+		t.skillNewFlag = t.skillStatusFlag = t.skillGameFlag = t.boostItemFlag = t.boostItemLastMsgFlag = true;
+		UserData.Instance.AddSkill(new UserData.UserSkill(2));
+		p.Do("load skillSelect", "wait 0.1", "click skill/skill02 OnClick", "event button/buttonPlay OnAnimationFinish", "wait 0.1",
+			"event BottomBtns/buttonStart OnAnimationFinish", "wait 0.1", "event GameMain mainInfoEnd");
 		Assert.Equal(0, Count("GameTutorial(Clone)"));
 		p.Do("wait 3.8");
 		Assert.False(Shown("TapUp(Clone)"));

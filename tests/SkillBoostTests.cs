@@ -42,8 +42,9 @@ public class SkillBoostTests {
 		Assert.False(Sprite("skill01/selected").enabled);
 		Assert.Equal("ほしがふえるよ", Play.Label("selectSkillText"));
 		Assert.Contains("\"skillID\":4", p.Do("save userChara"));
-		Assert.False(UserData.Instance.GetUserSkill(4).newFlg);
+		// Its NEW label goes; the saved new flag stays until its first use in a round.
 		Assert.False(Play.Find("skill04/new").activeSelf);
+		Assert.True(UserData.Instance.GetUserSkill(4).newFlg);
 		Assert.Equal("skill04", Sprite("skillPopUP(Clone)/skillIcon").spriteName);
 		Assert.Equal("ほしがふえるよ", Play.Label("skillPopUP(Clone)/skillName"));
 		Assert.Equal("クッキーとチョコをボムブロックに変えるよ", Play.Label("skillPopUP(Clone)/skillText"));
@@ -108,7 +109,7 @@ public class SkillBoostTests {
 		Assert.False(On("items/+bomb"));
 		Assert.Equal("説明はおわりだよ\nもう１回遊んでみてね", Play.Label("PopUpUpper(Clone)/WindowBase/Window/Label"));
 		Assert.Equal("tutorial_waku03", Sprite("PopUpUpper(Clone)/WindowBase/Window").spriteName);
-		Assert.True(UserConfig.Instance.Tutorial.boostItemLastMsgFlag);
+		Assert.Contains("\"boostItemLastMsgFlag\":true", p.Do("save configTutorial"));
 		p.Do("load boostItem", "wait 0.1");
 		Assert.Null(GameObject.Find("BoostItemTutorial(Clone)"));
 		Assert.True(On("items/+bomb"));
