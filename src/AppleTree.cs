@@ -142,7 +142,6 @@ public class AppleTree : UnityEngine.MonoBehaviour
 			ResourceSingletonBehavior<S3Manager>.Instance.kpiOperation(this.gameObject,new string[]{"AppleTree","OnPress"});
 			ResourceSingletonBehavior<S3Manager>.Instance.kpiHistoryPushMessage(new string[]{"AppleTree","OnPress"});
 			ResourceSingletonBehavior<FelloManager>.Instance.push(System.DateTime.UtcNow,ResourceSingletonBehavior<Parameter>.Instance.pushAddSecond,ResourceSingletonBehavior<Parameter>.Instance.pushText);
-			ResourceSingletonBehavior<FelloManager>.Instance.push(System.DateTime.UtcNow,ResourceSingletonBehavior<Parameter>.Instance.pushAddSecond,ResourceSingletonBehavior<Parameter>.Instance.pushText);
 		}
 	}
 	/// <summary>

@@ -137,7 +137,8 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
     //ステータス取得
     Dictionary<float,string> getStatusData(Dictionary<int,string>  map){
         // Returns a single entry mapping progress to a title. The progress here is a fraction from
-        // 0 to 1, unlike getNowPercent's 0 to 100.
+        // 0 to 1, unlike getNowPercent's 0 to 100. An empty map gives an empty result.
+        if (map.Count == 0) return new Dictionary<float,string>();
         int[] keys    = new int[map.Count]; //Keyを配列化
         string[] values  = new string[map.Count]; //Valueを配列化
         int index = 0; //越えたインデックス番号
@@ -152,9 +153,9 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
         foreach (var keyValue in map) {
             values[i] = keyValue.Value;
             keys[i]     = keyValue.Key;
-            // Stops at the first key that is at least the current exp. That key is treated as the
-            // next threshold.
-            if(getExpNum <= keyValue.Key){
+            // Stops at the first key above the current exp. That key is treated as the next
+            // threshold; a title starts at its own key.
+            if(getExpNum < keyValue.Key){
                 index = i;
                 cnt_i ++;
                 break;

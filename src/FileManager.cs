@@ -207,7 +207,7 @@ public class FileManager
 			byte[] rawData = decryptor.TransformFinalBlock (encryptedData, 0, encryptedData.Length);
 			byte[] correctHash = sha1.ComputeHash (rawData);
 
-			if (Encoding.ASCII.GetString (correctHash) != Encoding.ASCII.GetString (hash)) {
+			if (Convert.ToBase64String (correctHash) != Convert.ToBase64String (hash)) {
 				Remove (fs);
 				return result;
 			}

@@ -404,8 +404,8 @@ public class GameMain : SingletonBehaviour<GameMain> {
 						feverTime = 0;
 						feverMode = false;
 						stageCtrl.feverModeChange( feverMode );
-						// Goes back to countdown music if fever ends in the last 10 seconds.
-						if (lifeTime < 10){
+						// Goes back to countdown music if fever ends once the countdown shows.
+						if ((int)lifeTime <= 10){
 							bgm[2].Play();
 						}else{
 							bgm[0].Play();

@@ -6,6 +6,7 @@ public class IntroApple2Moving : MonoBehaviour
 
 	private Vector3 pos;
 	private Vector3 speedvec;
+	private bool scene2Started;
 
 
 	// Use this for initialization
@@ -27,8 +28,9 @@ public class IntroApple2Moving : MonoBehaviour
 		pos = pos + speedvec;
 		transform.position = pos;
 
-		// Stays true once passed, so the fade and scene2 start are triggered again every frame.
-		if (transform.localPosition.y < -251f) {
+		// The fade and scene2 start are triggered once, the first frame the apple passes -251.
+		if (!scene2Started && transform.localPosition.y < -251f) {
+			scene2Started = true;
 			SingletonBehaviour< IntroCtr >.Instance.scene1Alpha();
 
 			SingletonBehaviour< IntroCtr >.Instance.StartScene2();

@@ -135,8 +135,8 @@ public class MenuRoot : MonoBehaviour
 	public void helpButton(){
 		ResourceSingletonBehavior<S3Manager>.Instance.kpiOperation(this.gameObject, new string[2] { "MenuRoot", "helpButton" }, 1,null);
 	
-		// Checks activeSelf before toggling: visible at this point means help is about to open, so
-		// the sound plays and the ad icon shows; otherwise the icon ad is removed.
+		// Checks activeSelf before toggling: visible at this point means help is about to close, so
+		// the sound plays and the ad icon shows again; otherwise help opens and the icon ad is removed.
 		checkOtheroff("help");
 		if (help.activeSelf) {
 			ResourceSingletonBehavior<PlaySound>.Instance.sePlay("SE_009");

@@ -137,7 +137,7 @@ public class Mission : ResourceSingletonBehavior<Mission>
 		// Only these two exact keys are recognised. Any other string returns 0.
 		if ( type == "id" ){
 			return missionNo;
-		} else if ( type == "ncentive" ) {
+		} else if ( type == "incentive" ) {
 			return getMissionIncentive( missionNo );
 		} else {
 			return 0;

@@ -270,7 +270,7 @@ public class PlayerUnit : MonoBehaviour {
 				moveSpeed = transform.position.y - movePos.y;
 				fallDist += moveSpeed;
 				// ブロックが足りなければ停止
-				if (fallDist + moveSpeed <= blockSizeY * 1.5f ) {
+				if (fallDist <= blockSizeY * 1.5f ) {
 					moveMode = moveModeNext;
 					moveModeOld = MOVEMODE.WAIT;
 					moveModeNext = MOVEMODE.WAIT;

@@ -26,7 +26,6 @@ public abstract class SkillBlockCtrl : SkillCtrl {
 		
 		// The integer Random.Range excludes its maximum, hence the +1 to allow 15.
 		int num = Random.Range(RANDOM_MIN, RANDOM_MAX + 1);
-		ResourceSingletonBehavior<PlaySound>.Instance.sePlay("SE_008");
 		for(int i=0; i<num; ++i){
 			if(targetList.Count <= 0){ break; }
 			// The chosen block leaves the list, so each pick changes another block.

@@ -112,9 +112,9 @@ public class StageCtrl : MonoBehaviour {
 		result.y = -1;
 		float lineCenter = (underLineNum) * spriteSize.y;
 		float clippingLeftRight = 480f;
-		// Maps x in −(270 − diffX)..(270 − diffX) to columns 0..blockMax−1. Cast truncation means
-		// slightly left of the edge still gives 0.
-		result.x = (int)( blockMax * ( ( in_x + ( ( 540.0f - diffX * 2.0f ) / 2.0f ) ) / ( 540.0f - diffX * 2.0f ) ) );
+		// Maps x in −(270 − diffX)..(270 − diffX) to columns 0..blockMax−1; left of the edge gives
+		// −1 or less.
+		result.x = (int)Mathf.Floor( blockMax * ( ( in_x + ( ( 540.0f - diffX * 2.0f ) / 2.0f ) ) / ( 540.0f - diffX * 2.0f ) ) );
 		// Grid covers the 960 px screen plus underLineNum rows below; the index is flipped so row
 		// 0 is at the top. Out of range results are caught by the callers.
 		result.y = (int)( lineMax * ( ( in_y + ( clippingLeftRight + lineCenter ) ) / ( 960.0f + lineCenter ) ) );
@@ -502,7 +502,7 @@ public class StageCtrl : MonoBehaviour {
 								IntPosition2D initialPos = getIndex( itemCtrl.transform.position.x, itemCtrl.transform.position.y - spriteSize.y * scrollLineNum );
 								if ( scrollLineNum - 1 > initialPos.y )
 								{
-									for (int index = initialPos.y; index < scrollLineNum; index--)
+									for (int index = initialPos.y; index < scrollLineNum; index++)
 									{
 										if (getBlockType( initialPos.x, index ) != BlockData.TYPE.NONE)
 										{
@@ -511,7 +511,7 @@ public class StageCtrl : MonoBehaviour {
 										}
 									}
 								}
-								else if ( initialPos.y > lineMax )
+								else if ( initialPos.y >= lineMax )
 								{
 									itemCtrl.enabled = false;
 								}

@@ -75,7 +75,7 @@ public class HomeTests {
 		Assert.Equal(5, Count("AppleTree/AppleList"));
 		long planted = User.Common.treeUpdateTime;
 		string printed = p.Do("press AppleTree", "release");
-		Assert.Equal(2, printed.Split('\n').Count(l => l.StartsWith("push: \"りんごの木がいっぱいになったよ！\" at ")));
+		Assert.Equal(1, printed.Split('\n').Count(l => l.StartsWith("push: \"りんごの木がいっぱいになったよ！\" at ")));
 		p.Do("event AppleTree OnAnimationAppleRelease", "wait 0.05");
 		Assert.Equal(3, Count("AppleTree/AppleList"));
 		p.Do("wait 0.1");

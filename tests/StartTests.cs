@@ -93,6 +93,8 @@ public class StartTests {
 		Assert.False(Play.Find("white").activeSelf);
 		p.Do("wait 0.4");
 		Assert.True(Play.Find("white").activeSelf);
+		// The apple's fade was started once, long done.
+		Assert.False(Play.Find("scene1").GetComponent<TweenAlpha>().enabled);
 		p.Do("dblclick \"UI Root\"", "wait 0.1");
 		Assert.Equal("home", Application.loadedLevelName);
 	}
