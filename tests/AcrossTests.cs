@@ -1,4 +1,4 @@
-// Across the game: saves, analytics, the ad flag, sound and the debug scene (jobs 31-35), and the save data's defaults.
+// Across the game: saves, analytics, the ad flag, sound and the debug scene, and the save data's defaults.
 using System.IO;
 using System.Linq;
 using System.Net;

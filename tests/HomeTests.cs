@@ -1,4 +1,4 @@
-// Jobs 5-14: the home screen, tree, feeding, ad letter, history, menu, links, tutorial, buttons and name input.
+// The home screen, tree, feeding, ad letter, history, menu, links, tutorial, buttons and name input.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 27-30: the result window, the quote, the share and the result tutorial, reached through a round's end.
+// The result window, the quote, the share and the result tutorial, reached through a round's end.
 using System;
 using System.Linq;
 using UnityEngine;

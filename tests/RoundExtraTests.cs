@@ -1,4 +1,4 @@
-// Jobs 20, 21, 24 and 25: fever, skills, boosts in the round, the game tutorial and the tap hint, driven through the host.
+// Fever, skills, boosts in the round, the game tutorial and the tap hint, driven through the host.
 // Column X, row Y of Parameter.mapdata has its centre at screen (70 + 80 X, 920 - 80 Y).
 using System.Collections.Generic;
 using System.Linq;

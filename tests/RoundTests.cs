@@ -1,4 +1,4 @@
-// Jobs 18, 19, 22, 23 and 26: the round (stage, pet, taps, apples, bombs, pause, end, debug keys), driven through the host.
+// The round (stage, pet, taps, apples, bombs, pause, end, debug keys), driven through the host.
 // The map is Parameter.mapdata (rows 0-11) over 6 columns of 80 px: column X, row Y has its centre at screen (70 + 80 X, 920 - 80 Y).
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 15-17: skill select, the skill and boost tutorials and the boost items, driven through the host;
+// Skill select, the skill and boost tutorials and the boost items, driven through the host;
 // then BoostItemManager's credit and selection rules and skillSelect's name/ID rules.
 using UnityEngine;
 using Xunit;

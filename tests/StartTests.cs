@@ -1,4 +1,4 @@
-// Jobs 1-4: the logo, the title, the terms and the intro, driven through the host.
+// The logo, the title, the terms and the intro, driven through the host.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,5 @@
-// Stand-in for Unity's GameObject: name, tag, active flag, components, and the lookups (with the placeholder rule of DESIGN.md).
+// Stand-in for Unity's GameObject: name, tag, active flag, components, and the lookups (under a placeholder, a name that no object
+// holds and none held before is made as a blank placeholder; names ending in "(Clone)" never are).
 using System;
 using System.Collections.Generic;
 using System.Linq;
