@@ -63,14 +63,14 @@ public class FileManager
 	}
 
 	private int magicNumber;
-	private string aesVI;
+	private string aesIV;
 	private string aesKey;
 	private string storagePath;
 	private AesManaged aes;
 	private SHA1CryptoServiceProvider sha1;
 	private static string[] SEPARATOR = { "#" };
 
-	public FileManager (int magicNumber = 1, string aesVI = "0000000000000000", string aesKey = "0000000000000000")
+	public FileManager (int magicNumber = 1, string aesIV = "0000000000000000", string aesKey = "0000000000000000")
 	{
 		this.magicNumber = magicNumber;
 		storagePath = Application.persistentDataPath;
@@ -79,7 +79,7 @@ public class FileManager
 		aes.BlockSize = 128;
 		aes.KeySize = 128;
 		// The IV and key strings must encode to 16 bytes each for 128-bit AES.
-		aes.IV = Encoding.UTF8.GetBytes (aesVI);
+		aes.IV = Encoding.UTF8.GetBytes (aesIV);
 		aes.Key = Encoding.UTF8.GetBytes (aesKey);
 		aes.Mode = CipherMode.CBC;
 		aes.Padding = PaddingMode.PKCS7;

@@ -29,7 +29,7 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	private Dictionary<string, string> m_dicSysInfo;
 
 	/*	デフォルトパラメータ	*/
-	private Dictionary<string,string> defalutParam;
+	private Dictionary<string,string> defaultParam;
 
 	/*	オプションパラメータ	*/
 	private Dictionary<string,string> optionParam;
@@ -64,13 +64,13 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiRegister(string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"register");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("region"		,getRegion());//リージョン（地域）情報
-		addDefalutParam("device"		,getDevice());
-		addDefalutParam("os"			,getOs());
-		addDefalutParam("version"		,getVersionFull());
+		addDefaultParam("t"				,"register");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("region"		,getRegion());//リージョン（地域）情報
+		addDefaultParam("device"		,getDevice());
+		addDefaultParam("os"			,getOs());
+		addDefaultParam("version"		,getVersionFull());
 		reqestKpi(classMethod);
 	}
 	/*
@@ -78,14 +78,14 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiAccess(string[] classMethod) {//サービスの起動単位での更新（初期画面→ゲーム画面などゲームを起動する単位）
 		paramSetting("d");
-		addDefalutParam("t"				,"access");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("region"		,getRegion());//リージョン（地域）情報
-		addDefalutParam("device"		,getDevice());
-		addDefalutParam("service"		,getService());
-		addDefalutParam("action"		,"Run");//ゲーム起動の場合は"Run"
-		addDefalutParam("version"		,getVersionFull());
+		addDefaultParam("t"				,"access");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("region"		,getRegion());//リージョン（地域）情報
+		addDefaultParam("device"		,getDevice());
+		addDefaultParam("service"		,getService());
+		addDefaultParam("action"		,"Run");//ゲーム起動の場合は"Run"
+		addDefaultParam("version"		,getVersionFull());
 		reqestKpi(classMethod);
 	}
 
@@ -93,27 +93,27 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 * ユーザの操作情報更新
 	 */
 	public void kpiOperation(GameObject obj,string[] classMethod, int valid = -1,string subAction = null) {
-		// Calling paramSetting first is required, because addDefalutParam throws on a duplicate
+		// Calling paramSetting first is required, because addDefaultParam throws on a duplicate
 		// key if the old dictionary is kept.
 		paramSetting("d");
-		addDefalutParam("t"				,"operation");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("screen_id"		,getScreen());//画面ID:初期画面やゲーム画面など
+		addDefaultParam("t"				,"operation");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("screen_id"		,getScreen());//画面ID:初期画面やゲーム画面など
 		// classMethod must hold at least two entries, since both indexes are read here and again
 		// in reqestKpi.
-		addDefalutParam("object_id"		,getAction(obj,classMethod[0],classMethod[1]));
+		addDefaultParam("object_id"		,getAction(obj,classMethod[0],classMethod[1]));
 		if(subAction!=null){
-			addDefalutParam("object_sub_id"	,subAction);
+			addDefaultParam("object_sub_id"	,subAction);
 		}
 		// A negative valid value, the default -1, leaves the key out of the event entirely.
 		if(valid >= 0 ){//有効の場合は1
-			addDefalutParam("valid"		,valid.ToString());
+			addDefaultParam("valid"		,valid.ToString());
 		}
-		addDefalutParam("device"		,getDevice());
-		addDefalutParam("service"		,getService());
-		addDefalutParam("region"		,getRegion());
-		addDefalutParam("version"		,getVersionFull());
+		addDefaultParam("device"		,getDevice());
+		addDefaultParam("service"		,getService());
+		addDefaultParam("region"		,getRegion());
+		addDefaultParam("version"		,getVersionFull());
 		reqestKpi(classMethod);
 	}
 
@@ -122,12 +122,12 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiTutorial(GameObject obj,string[] classMethod, int tutorialId) {
 		paramSetting("d");
-		addDefalutParam("t"				,"tutorial");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("tutorial_id"	,tutorialId.ToString());
-		addDefalutParam("screen_id"		,getScreen());
-		addDefalutParam("action_id"		,getAction(obj,classMethod[0],classMethod[1]));
+		addDefaultParam("t"				,"tutorial");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("tutorial_id"	,tutorialId.ToString());
+		addDefaultParam("screen_id"		,getScreen());
+		addDefaultParam("action_id"		,getAction(obj,classMethod[0],classMethod[1]));
 		reqestKpi(classMethod);
 	}
 
@@ -136,17 +136,17 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlay(int status ,int appleNum, int goldenAppleNum, float playTime, string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
+		addDefaultParam("t"				,"history_play");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
 		// playId stays null until setPlayID has run during the game scene's Awake, so events sent
 		// before that carry a null play_id.
-		addDefalutParam("play_id"		,playId);
-		addDefalutParam("status"		,status.ToString());
-		addDefalutParam("play_time"		,playTime.ToString());
-		addDefalutParam("apple_num"		,appleNum.ToString());
-		addDefalutParam("golden_apple_num",goldenAppleNum.ToString());
-		addDefalutParam("mission_id"	,getMissionId());
+		addDefaultParam("play_id"		,playId);
+		addDefaultParam("status"		,status.ToString());
+		addDefaultParam("play_time"		,playTime.ToString());
+		addDefaultParam("apple_num"		,appleNum.ToString());
+		addDefaultParam("golden_apple_num",goldenAppleNum.ToString());
+		addDefaultParam("mission_id"	,getMissionId());
 		reqestKpi(classMethod);
 	}
 	/*
@@ -154,14 +154,14 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlayBp(string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play_bp");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("play_id"		,playId);
-		addDefalutParam("bp_level"		,getCharaInfo(0));
-		addDefalutParam("eye_level"		,getCharaInfo(1));
-		addDefalutParam("hunger_level"	,getCharaInfo(2));
-		addDefalutParam("family_level"	,getCharaInfo(3));
+		addDefaultParam("t"				,"history_play_bp");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("play_id"		,playId);
+		addDefaultParam("bp_level"		,getCharaInfo(0));
+		addDefaultParam("eye_level"		,getCharaInfo(1));
+		addDefaultParam("hunger_level"	,getCharaInfo(2));
+		addDefaultParam("family_level"	,getCharaInfo(3));
 		reqestKpi(classMethod);
 	}
 	/*
@@ -169,11 +169,11 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlayItem(string itemId ,string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play_item");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("play_id"		,playId);
-		addDefalutParam("item_id"		,itemId);
+		addDefaultParam("t"				,"history_play_item");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("play_id"		,playId);
+		addDefaultParam("item_id"		,itemId);
 		reqestKpi(classMethod);
 	}
 	/*
@@ -181,11 +181,11 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlaySkill(string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play_skill");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("play_id"		,playId);
-		addDefalutParam("skill_id"		,getSkillId());
+		addDefaultParam("t"				,"history_play_skill");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("play_id"		,playId);
+		addDefaultParam("skill_id"		,getSkillId());
 		reqestKpi(classMethod);
 	}
 	/*
@@ -193,11 +193,11 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlaySkillUse(string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play_skill_use");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("play_id"		,playId);
-		addDefalutParam("skill_id"		,getSkillId());
+		addDefaultParam("t"				,"history_play_skill_use");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("play_id"		,playId);
+		addDefaultParam("skill_id"		,getSkillId());
 		reqestKpi(classMethod);
 	}
 	/*
@@ -205,14 +205,14 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlayBonus(int score ,string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play_bonus");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("play_id"		,playId);
+		addDefaultParam("t"				,"history_play_bonus");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("play_id"		,playId);
 		// Always "0", because only one kind of coin count is reported.
-		addDefalutParam("bonus_type"	,"0");//単一の獲得コインのカウントのみの集計
-		addDefalutParam("bonus_id"		,getMissionId());
-		addDefalutParam("get_num"		,getMissionIncentive(score));
+		addDefaultParam("bonus_type"	,"0");//単一の獲得コインのカウントのみの集計
+		addDefaultParam("bonus_id"		,getMissionId());
+		addDefaultParam("get_num"		,getMissionIncentive(score));
 		reqestKpi(classMethod);
 	}
 	/*
@@ -220,13 +220,13 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPlayScore(int appleNum ,int goldenAppleNum ,string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_play_score");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("play_id"		,playId);
-		addDefalutParam("apple_num"		,appleNum.ToString());
-		addDefalutParam("golden_apple_num",goldenAppleNum.ToString());
-		addDefalutParam("mission_clear"	,getMissionStatus(appleNum));
+		addDefaultParam("t"				,"history_play_score");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("play_id"		,playId);
+		addDefaultParam("apple_num"		,appleNum.ToString());
+		addDefaultParam("golden_apple_num",goldenAppleNum.ToString());
+		addDefaultParam("mission_clear"	,getMissionStatus(appleNum));
 		reqestKpi(classMethod);
 	}
 	/*
@@ -234,11 +234,11 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryAdView(string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_ad_view");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("region"		,getRegion());
-		addDefalutParam("device"		,getDevice());
+		addDefaultParam("t"				,"history_ad_view");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("region"		,getRegion());
+		addDefaultParam("device"		,getDevice());
 		reqestKpi(classMethod);
 	}
 	/*
@@ -246,9 +246,9 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPushMessage(string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_push_message");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
+		addDefaultParam("t"				,"history_push_message");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
 		reqestKpi(classMethod);
 	}
 	/*
@@ -256,10 +256,10 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	 */
 	public void kpiHistoryPushSns(int type ,string[] classMethod) {
 		paramSetting("d");
-		addDefalutParam("t"				,"history_push_sns");
-		addDefalutParam("uid"			,getUid());
-		addDefalutParam("uuid"			,getUUid());
-		addDefalutParam("sns"			,type.ToString());
+		addDefaultParam("t"				,"history_push_sns");
+		addDefaultParam("uid"			,getUid());
+		addDefaultParam("uuid"			,getUUid());
+		addDefaultParam("sns"			,type.ToString());
 		reqestKpi(classMethod);
 	}
 
@@ -269,11 +269,11 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 		if(type != "d"){//初期化（レスポンスのget制限回避用）
 			optionParam = new Dictionary<string, string>();
 		}else{
-			defalutParam = new Dictionary<string, string>();
+			defaultParam = new Dictionary<string, string>();
 		}
 	}
-	private void addDefalutParam(string key, string value){
-		defalutParam.Add(key,value);//デフォルトパラメータも初期値は空(基本値はGAで判別)
+	private void addDefaultParam(string key, string value){
+		defaultParam.Add(key,value);//デフォルトパラメータも初期値は空(基本値はGAで判別)
 	}
 	public void addOtherPram(string key, string value){
 		// optionParam is created lazily, so a key added twice without a reset throws.
@@ -285,34 +285,32 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	/// uid:b} this gives "?t=a&amp;uid=b". The result is only well formed when "t" is inserted
 	/// first, and an empty dictionary returns null.
 	/// </summary>
-	private string setPram(Dictionary<string ,string> dic){//パラメータの合成
-		string pramToString = null;
+	private string buildQuery(Dictionary<string ,string> dic){//パラメータの合成
+		string query = null;
 		if(dic.Count < 1 ){
-			return pramToString;
+			return query;
 		}
 		foreach(KeyValuePair<string ,string> pair in dic){
 			if(pair.Key == "t"){
-				pramToString = pramToString + "?" + pair.Key + "=" + WWW.EscapeURL(pair.Value);
+				query = query + "?" + pair.Key + "=" + WWW.EscapeURL(pair.Value);
 			}else{
-				pramToString = pramToString + "&" + pair.Key + "=" + WWW.EscapeURL(pair.Value);
+				query = query + "&" + pair.Key + "=" + WWW.EscapeURL(pair.Value);
 			}
 		}
-		return pramToString;
+		return query;
 	}
 
 	private void reqestKpi(string[] classMethod) {//GoogleAnalyticsにアクセスしてデータ送信
 		// The event action is "Class#Method" and the label is the whole parameter set as JSON.
-		// defalutParam must contain "t", or this throws KeyNotFoundException.
-		googleAnalytics.LogEvent(defalutParam["t"],classMethod[0]+"#"+classMethod[1],MiniJSON.Json.Serialize(defalutParam),0);
+		// defaultParam must contain "t", or this throws KeyNotFoundException.
+		googleAnalytics.LogEvent(defaultParam["t"],classMethod[0]+"#"+classMethod[1],MiniJSON.Json.Serialize(defaultParam),0);
 	}
 	/*********************************
 	 *広告表示フラグのための通信
 	 * ********************************/
 	public void setIsAdViewFlg(){
-		string type = null;
 		// Only the Android flag file is requested from here.
-		type = "android";
-		wwwReqestByAd(type);
+		wwwReqestByAd("android");
 	}
 	
 	private void wwwReqestByAd(string type){
@@ -325,8 +323,7 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 		if(ResourceSingletonBehavior<Parameter>.Instance.kpiLogView){
 			UnityEngine.Debug.Log(url);
 		}
-		WWW www = new WWW(url);
-		StartCoroutine (RequestAdFlg (www));
+		StartCoroutine (RequestAdFlg (new WWW(url)));
 	}
 	
 	/// <summary>
@@ -354,13 +351,11 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 		if (frame == null) {
 			return "unknown-method";
 		}
-		var method = frame.GetMethod();
-		return method.Name;
+		return frame.GetMethod().Name;
 	}
 
 	private static string[] getClassMethod(int frame) {
-		var stackTrace = new StackTrace(false);
-		var stackFrame = stackTrace.GetFrame(frame);
+		var stackFrame = new StackTrace(false).GetFrame(frame);
 		if (stackFrame == null) return new string[]{"unknown-class","unknown-method"};
 		var method = stackFrame.GetMethod();
 		var cls = method.DeclaringType;
@@ -385,8 +380,7 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	}
 	
 	private string getDevice(){//デバイス機種の取得
-		string device = SystemInfo.deviceModel;
-		return device;
+		return SystemInfo.deviceModel;
 	}
 
 	private string getOs(){//OS種別の取得
@@ -428,9 +422,7 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	}
 	
 	public string getVersionFull(){
-		string appVersion = string.Empty;
-		appVersion = GetAppVersionName_Android();
-		return appVersion;
+		return GetAppVersionName_Android();
 	}
 	public string getVarsion(){
 		//画面用のver
@@ -445,9 +437,7 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 		//パッケージの情報を取得
 		AndroidJavaObject packageInfo = GetPackageInfo();
 		//バージョンを取得
-		string appver = packageInfo.Get<string>("versionName");
-				
-		return appver;
+		return packageInfo.Get<string>("versionName");
 	}
 
 	//パッケージ情報を返す
@@ -455,13 +445,10 @@ public class S3Manager : ResourceSingletonBehavior<S3Manager> {
 	{
 		AndroidJavaClass jcPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject objActivity = jcPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject objPackageManager = objActivity.Call<AndroidJavaObject>("getApplicationContext");
-		AndroidJavaObject packageManager  = objPackageManager.Call<AndroidJavaObject>("getPackageManager");
-		// The package manager is taken from the application context. The name objPackageManager
-		// actually holds that context.
-		AndroidJavaObject packageInfo = packageManager.Call<AndroidJavaObject>("getPackageInfo",objPackageManager.Call<string>("getPackageName"),packageManager.GetStatic<int>("GET_ACTIVITIES"));
-		
-		return packageInfo;
+		AndroidJavaObject objAppContext = objActivity.Call<AndroidJavaObject>("getApplicationContext");
+		AndroidJavaObject packageManager  = objAppContext.Call<AndroidJavaObject>("getPackageManager");
+		// The package manager is taken from the application context.
+		return packageManager.Call<AndroidJavaObject>("getPackageInfo",objAppContext.Call<string>("getPackageName"),packageManager.GetStatic<int>("GET_ACTIVITIES"));
 	}
 
 	private string getService(){

@@ -9,7 +9,7 @@ public class SaveManager{
 	/// earlier saves unreadable by this build.
 	/// </summary>
 	private const int MAGIC_NUMBER = 74781031;
-	private static string AES_VI = "IV_PLACEHOLDER16";
+	private static string AES_IV = "IV_PLACEHOLDER16";
 	private static string AES_KEY = "KEY_PLACEHOLDER_";
 
 	private static SaveManager instance;
@@ -18,7 +18,7 @@ public class SaveManager{
 
 	/// シングルトン
 	private SaveManager(){
-		this.fileManager = new FileManager( SaveManager.MAGIC_NUMBER, AES_VI, AES_KEY );
+		this.fileManager = new FileManager( SaveManager.MAGIC_NUMBER, AES_IV, AES_KEY );
 
 		this.prefabErrorRoot = Resources.Load( "prefab/ErrorRoot" ) as GameObject;
 
