@@ -151,8 +151,8 @@ public class BoostItem : MonoBehaviour
     /// </summary>
     private void setMissionText()
     {
-        ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet("missionText", 0, false);
-        ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet("missionIncentive", 1, true);
+        ResourceSingletonBehavior<Mission>.Instance.viewMissionText("missionText", 0, false);
+        ResourceSingletonBehavior<Mission>.Instance.viewMissionText("missionIncentive", 1, true);
 
         return;
     }

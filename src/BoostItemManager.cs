@@ -22,7 +22,7 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     //追加時間
     private float timeIncentive = 10.0f;
     //チョコブーストが選択されたかどうか
-    private bool isSelsectChoco;
+    private bool isSelectChoco;
     //選択されたかどうか（複数選択対応）
     public Dictionary<string,bool> itemSelected = new Dictionary<string, bool>(){
         {"+time",false},
@@ -82,8 +82,8 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
         return appleCredit;
     }
     //りんご使用数
-    public int setAppleCredit(string itemNname,bool plus = false){
-        int pVal = itemPrice[itemNname];
+    public int setAppleCredit(string itemName,bool plus = false){
+        int pVal = itemPrice[itemName];
         if(plus){
             appleCredit = appleCredit + pVal;
         }else{
@@ -134,7 +134,7 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     }
 
     //選択されたアイテムリストを取得
-    public bool getItmeSelected(string key){
+    public bool getItemSelected(string key){
         return itemSelected[key];
     }
 
@@ -149,17 +149,17 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
         }
     }
     //選択されたアイテムリストをリセット
-    public void resetItmeSelected(){
+    public void resetItemSelected(){
         // Keys are taken from itemSelected, so every known item is cleared, not only the selected
         // ones.
-        string[] itemSelectList = getItemPriceKey();
+        string[] itemSelectList = getItemSelectedKeys();
         for (int i=0 ,max=itemSelectList.Length ; i < max ; i ++ ){
             setItemSelected(itemSelectList[i],true);
         }
     }
 
     //選択されたアイテム配列作成
-    private string[] getItemPriceKey(){
+    private string[] getItemSelectedKeys(){
         string[] selectKey = new string[itemSelected.Count];
         int i = 0;
         foreach (var item in itemSelected){
@@ -173,14 +173,14 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     /*****ブースト起動*****/
 
     //セレクトしたアイテムを返す
-    public Dictionary<string,bool> getItmeSelectedAll(){
+    public Dictionary<string,bool> getItemSelectedAll(){
         return itemSelected;
     }
 
     /*****ブースト初期化*****/
     public void boostReset(){
         appleCredit = UserData.Instance.Common.apple;
-        resetItmeSelected();
+        resetItemSelected();
     }
     /*****ブーストで使った肉球num*****/
     public int getPaymentAppleCredit(){
@@ -239,11 +239,11 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
         }
         // The flag is reset on every start and must be set before bombBoost runs. That holds
         // because "-choco" is enumerated before "+bomb" in itemSelected.
-        isSelsectChoco = false;
+        isSelectChoco = false;
 
         for (int i=0 ,max=selectedList.Length ; i < max ; i ++ ){
             if(selectedList[i] == "-choco" ){
-                isSelsectChoco = true;
+                isSelectChoco = true;
             }
             // Each boost clears its own selection flag after applying, so selections do not carry
             // into the next round.
@@ -252,12 +252,12 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     }
 
     //選択されたブーストアイテムごとに処理
-    void InvocationBoost(string boostNmae){
-        if(boostNmae != null){
+    void InvocationBoost(string boostName){
+        if(boostName != null){
             // Every non-null name is logged, including names the switch ignores.
-            S3Manager.Instance.kpiHistoryPlayItem(boostNmae, new string[] { "BoostItemManager", "InvocationBoost" });
+            S3Manager.Instance.kpiHistoryPlayItem(boostName, new string[] { "BoostItemManager", "InvocationBoost" });
 
-            switch (boostNmae){
+            switch (boostName){
             case "+time":
                 timeBoost();
                 break;
@@ -302,16 +302,16 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     }
     //ボムブースト
     void bombBoost(){
-        int[] rondList = ResourceSingletonBehavior<Parameter>.Instance.bombRandTbl;
+        int[] randTbl = ResourceSingletonBehavior<Parameter>.Instance.bombRandTbl;
         //ビヨりんごと選択していたら特殊なランダムボックスに交換する
-        if(isSelsectChoco){
+        if(isSelectChoco){
             // With both boosts selected, one combined table is used so that the bomb table does
             // not undo the choco effect.
-            rondList = ResourceSingletonBehavior<Parameter>.Instance.chocoAndBombRandTbl;
+            randTbl = ResourceSingletonBehavior<Parameter>.Instance.chocoAndBombRandTbl;
         }
 
         StageCtrl stageCtrl = SingletonBehaviour<GameMain>.Instance.stageCtrl;
-        stageCtrl.changeRandTbl( rondList );
+        stageCtrl.changeRandTbl( randTbl );
         setItemSelected("+bomb",false);
     }
     //スピードブースト

@@ -79,7 +79,7 @@ public class BoostItemTutorial : SceneTutorial
 	{
 		// The selection flag is polled each frame; once the bomb is selected its button is locked
 		// and the pointer moves to Start, and isSelected makes this run only once.
-		if ( !isSelected && ResourceSingletonBehavior<BoostItemManager>.Instance.getItmeSelected( itemBomb.uiButton.name ) ) {
+		if ( !isSelected && ResourceSingletonBehavior<BoostItemManager>.Instance.getItemSelected( itemBomb.uiButton.name ) ) {
 			isSelected = true;
 			itemBomb.boxCollider.enabled = false;
 			

@@ -168,8 +168,8 @@ public class GameMain : SingletonBehaviour<GameMain> {
 			tutorialSaveFlag = true;
 
 			// ミッション表示。
-			ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet( "missionText", 0, false );
-			ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet( "missionTextAppleCount", 2, false );
+			ResourceSingletonBehavior<Mission>.Instance.viewMissionText( "missionText", 0, false );
+			ResourceSingletonBehavior<Mission>.Instance.viewMissionText( "missionTextAppleCount", 2, false );
 
 			objSetActiveByFalse();
 			Invoke("objSetActiveByTrue", 3f);
@@ -180,8 +180,8 @@ public class GameMain : SingletonBehaviour<GameMain> {
 			Destroy( GameObject.Find( "main_info" ) );
 
 			// 通常時はリンゴの取得数だけ表示
-			ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet( "missionText2", 0, false );
-			ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet( "missionTextAppleCount2", 2, false );
+			ResourceSingletonBehavior<Mission>.Instance.viewMissionText( "missionText2", 0, false );
+			ResourceSingletonBehavior<Mission>.Instance.viewMissionText( "missionTextAppleCount2", 2, false );
 
 			firstTutorial = false;
 		}

@@ -65,8 +65,8 @@ public class Mission : ResourceSingletonBehavior<Mission>
 		return incentive;
 	}
 
-	public void viewMissionTxet( string textObjNmae, int type = 0, bool result = false ) {
-		GameObject obj = GameObject.Find( textObjNmae );
+	public void viewMissionText( string textObjName, int type = 0, bool result = false ) {
+		GameObject obj = GameObject.Find( textObjName );
 		if ( obj != null ){
 			UILabel label = obj.GetComponent( "UILabel" ) as UILabel;
 			label.text = getViewText( type, result );

@@ -293,9 +293,9 @@ public class ResultBase : MonoBehaviour {
 					ResourceSingletonBehavior<PlaySound>.Instance.sePlay ("jingle_badresult");
 				}
 				
-				ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet("resultMissionText", 0, false);
-				ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet("resultMissionIncentiveLabel", (int)Mission.MISSION_CONF_DATA.REWORD, isMission);
-				ResourceSingletonBehavior<Mission>.Instance.viewMissionTxet("appleLack", (int)Mission.MISSION_CONF_DATA.ADDITIONAL_MISSION_NO, false);
+				ResourceSingletonBehavior<Mission>.Instance.viewMissionText("resultMissionText", 0, false);
+				ResourceSingletonBehavior<Mission>.Instance.viewMissionText("resultMissionIncentiveLabel", (int)Mission.MISSION_CONF_DATA.REWORD, isMission);
+				ResourceSingletonBehavior<Mission>.Instance.viewMissionText("appleLack", (int)Mission.MISSION_CONF_DATA.ADDITIONAL_MISSION_NO, false);
 				
 				resultHamu.setResult(isMission);
 				#region  分析処理				

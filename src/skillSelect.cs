@@ -32,9 +32,9 @@ public class skillSelect : MonoBehaviour {
 	private GameObject hamIcon;
 
 	// ゲージオブジェクト
-	private GameObject gause1;
-	private GameObject gause2;
-	private GameObject gause3;
+	private GameObject gauge1;
+	private GameObject gauge2;
+	private GameObject gauge3;
 
 	// チュートリアルフラグ用構造体
 	private UserConfig.ConfigTutorial tutorial;
@@ -52,9 +52,9 @@ public class skillSelect : MonoBehaviour {
 		this.hamIcon = GameObject.Find ("hamObject");
 
 		//ゲージ取得
-		this.gause1 = GameObject.Find ("statusGauge01");
-		this.gause2 = GameObject.Find ("statusGauge02");
-		this.gause3 = GameObject.Find ("statusGauge03");
+		this.gauge1 = GameObject.Find ("statusGauge01");
+		this.gauge2 = GameObject.Find ("statusGauge02");
+		this.gauge3 = GameObject.Find ("statusGauge03");
 		
 		// スキル初期設定
 		this.selectSkillID = this.getDefultSkillID();
@@ -131,7 +131,7 @@ public class skillSelect : MonoBehaviour {
 						if (skillBtn.name != this.getDefultSkillButtonName ()) {
 							
 							// 選択状態にする
-							this.changeBuuton (btn);							
+							this.changeButton (btn);							
 			                if(!this.tutorial.skillNewFlag || !this.tutorial.skillStatusFlag || !this.tutorial.skillGameFlag){
 								btn.isEnabled = false;
 							}
@@ -248,7 +248,7 @@ public class skillSelect : MonoBehaviour {
 		selected.enabled = false;
 		
 		//初期スキル設定
-		this.changeBuuton (btn);
+		this.changeButton (btn);
 		
 		//操作不能スキル設定
 		this.setInactiveSkill();
@@ -283,7 +283,7 @@ public class skillSelect : MonoBehaviour {
 	/**
 	 * スキルボタン変更
 	 */
-	private void changeBuuton(UIButton button){
+	private void changeButton(UIButton button){
 		
 		// 選択済み画像を変数へ
 		UISprite selected = (button.transform.FindChild("selected")).GetComponent<UISprite>();
@@ -481,14 +481,14 @@ public class skillSelect : MonoBehaviour {
 	/**
 	 * 操作不能スキルボタンか
 	 */
-	public bool isInactiveSkill(string buttonNmae){
+	public bool isInactiveSkill(string buttonName){
 	
 		// スキルリスト取得
 		string[] list = this.getSkillList(skillSelect.isTest);
 		
 		// The unpadded ID from the button name is matched against the owned keys. A name without
 		// digits is looked up as "0".
-		int index = System.Array.IndexOf( list, this.getSelectSkillID(buttonNmae).ToString());
+		int index = System.Array.IndexOf( list, this.getSelectSkillID(buttonName).ToString());
 		
 		// 検索
         if ( index == -1 ) {
@@ -546,16 +546,16 @@ public class skillSelect : MonoBehaviour {
 		//ウィンドウがなくなったら
 		if (!popUP) {
 			this.hamIcon.SetActive (true);
-			this.gause1.SetActive (true);
-			this.gause2.SetActive (true);
-			this.gause3.SetActive (true);
+			this.gauge1.SetActive (true);
+			this.gauge2.SetActive (true);
+			this.gauge3.SetActive (true);
 		}
 		//ウィンドウが設置されるたら
 		else {
 			this.hamIcon.SetActive (false);
-			this.gause1.SetActive (false);
-			this.gause2.SetActive (false);
-			this.gause3.SetActive (false);
+			this.gauge1.SetActive (false);
+			this.gauge2.SetActive (false);
+			this.gauge3.SetActive (false);
 		}
 	}
 

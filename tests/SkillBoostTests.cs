@@ -95,7 +95,7 @@ public class SkillBoostTests {
 		Assert.Contains("ignored", p.Do("click items/+time"));
 		Assert.False(On("buttonStart"));
 		p.Do("click items/+bomb", "wait 0.1");
-		Assert.True(BoostItemManager.Instance.getItmeSelected("+bomb"));
+		Assert.True(BoostItemManager.Instance.getItemSelected("+bomb"));
 		Assert.False(On("items/+bomb"));
 		Assert.True(On("buttonStart"));
 		Assert.False(On("BottomBtns/buttonHome"));
@@ -137,7 +137,7 @@ public class SkillBoostTests {
 		Assert.NotNull(Play.Find("+skill/appleEmpty(Clone)"));
 		Assert.Equal("100", Play.Label("appleCount"));
 		Assert.Equal("+skill", Button("items/+skill").normalSprite);
-		Assert.False(BoostItemManager.Instance.getItmeSelected("+skill"));
+		Assert.False(BoostItemManager.Instance.getItemSelected("+skill"));
 		p.Do("wait 2.1");
 		Assert.Null(Play.Find("+skill/appleEmpty(Clone)"));
 		p.Do("click items/+time");
@@ -168,7 +168,7 @@ public class SkillBoostTests {
 		Assert.Equal("[F27777]+10%[-][9A754E]UP[-]", Play.Label("adConfrim(Clone)/IncentiveLabel"));
 		p.Do("click cancelButton setActiveByDisable", "wait 0.1");
 		Assert.Null(GameObject.Find("adConfrim(Clone)"));
-		Assert.False(BoostItemManager.Instance.getItmeSelected("+ad"));
+		Assert.False(BoostItemManager.Instance.getItemSelected("+ad"));
 		Assert.Equal("+ad", Button("items/+ad").normalSprite);
 		Assert.False(Sprite("+ad/selected").enabled);
 		Assert.Equal("アイテムを選んでね", Play.Label("selectItemText"));
@@ -177,7 +177,7 @@ public class SkillBoostTests {
 		p.Do("click items/+ad", "wait 0.1");
 		Assert.Contains("ad: show spot", p.Do("click viewButton viewAdMob", "wait 0.1"));
 		Assert.Null(GameObject.Find("adConfrim(Clone)"));
-		Assert.True(BoostItemManager.Instance.getItmeSelected("+ad"));
+		Assert.True(BoostItemManager.Instance.getItemSelected("+ad"));
 		Assert.Equal("+adOn", Button("items/+ad").normalSprite);
 		Assert.Empty(Engine.Errors);
 	}
@@ -197,10 +197,10 @@ public class SkillBoostTests {
 		m.setItemSelected("+bomb");
 		m.setItemSelected("+speed");
 		m.setItemSelected("+speed");
-		Assert.True(m.getItmeSelected("+bomb"));
-		Assert.False(m.getItmeSelected("+speed"));
+		Assert.True(m.getItemSelected("+bomb"));
+		Assert.False(m.getItemSelected("+speed"));
 		m.setItemSelected("+speed", true);
-		Assert.False(m.getItmeSelected("+speed"));
+		Assert.False(m.getItemSelected("+speed"));
 		Assert.True(m.checkItemSelected());
 
 		UserData.Instance.Common.apple = 900;
