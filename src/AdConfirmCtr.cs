@@ -7,9 +7,9 @@ public class AdConfirmCtr : MonoBehaviour {
 	void Awake () {
 		// The child at subtitle/NameLabel must exist, because Find returns null and reading
 		// .gameObject from it throws.
-		GameObject a = gameObject.transform.Find("subtitle/NameLabel").gameObject;
-		Debug.Log (a);
-		nameLabel = a.GetComponent<UILabel> ();
+		GameObject nameLabelObj = gameObject.transform.Find("subtitle/NameLabel").gameObject;
+		Debug.Log (nameLabelObj);
+		nameLabel = nameLabelObj.GetComponent<UILabel> ();
 	}
 	void Start () {
 		nameLabel.text = "たぷたぷ宛に";

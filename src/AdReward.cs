@@ -14,13 +14,13 @@ public class AdReward : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// These objects must already be in the scene, and RewardApple needs an AppleSprite child.
-		GameObject a = GameObject.Find("UI Root/HomePlayerUnit/Fenrovio(Clone)");
-		fenrovioAnimator = a.GetComponent<Animator>();
-		a = GameObject.Find ("RewardApple");
-		appleNumber = a.GetComponent<UILabel>();
-		a = a.transform.Find("AppleSprite").gameObject;
-		Debug.Log(a);
-		appleSprite = a.GetComponent<UISprite>();
+		GameObject target = GameObject.Find("UI Root/HomePlayerUnit/Fenrovio(Clone)");
+		fenrovioAnimator = target.GetComponent<Animator>();
+		target = GameObject.Find ("RewardApple");
+		appleNumber = target.GetComponent<UILabel>();
+		target = target.transform.Find("AppleSprite").gameObject;
+		Debug.Log(target);
+		appleSprite = target.GetComponent<UISprite>();
 
 	}
 	void Start () {

@@ -10,12 +10,12 @@ public class ApplePicker : MonoBehaviour {
 	public int depth;
 	private HomeApple pickedApple;
 	private bool onPlayerUnit;
-	private AppleBox apb;
-	private GoldenAppleBox gab;
+	private AppleBox appleBox;
+	private GoldenAppleBox goldenAppleBox;
 
 	void Start() {
-		apb = SingletonBehaviour<HomeMain>.Instance.appleBox;
-		gab = SingletonBehaviour<HomeMain>.Instance.goldenAppleBox;
+		appleBox = SingletonBehaviour<HomeMain>.Instance.appleBox;
+		goldenAppleBox = SingletonBehaviour<HomeMain>.Instance.goldenAppleBox;
 	}
 
 	void Update()
@@ -24,8 +24,8 @@ public class ApplePicker : MonoBehaviour {
 		// or higher.
 		if (ResourceSingletonBehavior<UserConfig>.Instance.Tutorial.homeState >= 10 && pickedApple == null)
 		{
-			apb.boxCollider.enabled = true;
-			gab.boxCollider.enabled = true;
+			appleBox.boxCollider.enabled = true;
+			goldenAppleBox.boxCollider.enabled = true;
 		}
 
 		if(Input.GetMouseButtonUp( 0 )){
@@ -49,8 +49,8 @@ public class ApplePicker : MonoBehaviour {
 			widget.depth = depth;
 			pickedApple = apple;
 
-			apb.boxCollider.enabled = false;
-			gab.boxCollider.enabled = false;
+			appleBox.boxCollider.enabled = false;
+			goldenAppleBox.boxCollider.enabled = false;
 		}
 	}
 

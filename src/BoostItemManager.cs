@@ -83,11 +83,11 @@ public class BoostItemManager : ResourceSingletonBehavior<BoostItemManager> {
     }
     //りんご使用数
     public int setAppleCredit(string itemName,bool plus = false){
-        int pVal = itemPrice[itemName];
+        int price = itemPrice[itemName];
         if(plus){
-            appleCredit = appleCredit + pVal;
+            appleCredit = appleCredit + price;
         }else{
-            appleCredit = appleCredit - pVal;
+            appleCredit = appleCredit - price;
         }
         return appleCredit;
     }

@@ -13,7 +13,7 @@ public class FontSetting : MonoBehaviour {
 	}; 
 	
 	//切り替えフラグ
-	private bool ifChild = true;
+	private bool createShadowChild = true;
 	
 	//文字列
 	UILabel label;
@@ -22,8 +22,8 @@ public class FontSetting : MonoBehaviour {
 	GameObject children;
 	UILabel childrenLabel;
 	
-	//fs複製後の受け皿
-	FontSetting fs;
+	//複製後の受け皿
+	FontSetting childFontSetting;
 	
 	//アウトラインに対する影
 	Vector2 outlineToShadowRatio = new Vector2(-0f/5, -2f);
@@ -50,13 +50,13 @@ public class FontSetting : MonoBehaviour {
 			// x and about 1.4 for y.
 			label.effectDistance = new Vector2(3f - 3f/70 * (50 - label.fontSize), 3f - 13f/280 * (50 - label.fontSize));
 			
-			if(ifChild){
-				// The copy carries this script too, so its ifChild is cleared to stop it from
+			if(createShadowChild){
+				// The copy carries this script too, so its createShadowChild is cleared to stop it from
 				// cloning itself again. The copy's own Start still runs later.
 				children = NGUITools.AddChild(gameObject, gameObject);
 				childrenLabel = children.GetComponent<UILabel>();
-				fs = children.GetComponent<FontSetting>();
-				fs.ifChild = false;
+				childFontSetting = children.GetComponent<FontSetting>();
+				childFontSetting.createShadowChild = false;
 			}
 			
 			if(children != null)

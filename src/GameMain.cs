@@ -621,9 +621,9 @@ public class GameMain : SingletonBehaviour<GameMain> {
         	ResourceSingletonBehavior<S3Manager>.Instance.kpiTutorial(gameObject,new string[] { "GameMain", "objSetActiveByTrue" },1);
 
 		GameObject obj = getObj("main_info");
-		GameObject aaa = obj.transform.Find("gameStartButton").gameObject;
-		if (aaa){
-			aaa.SetActive(true);
+		GameObject startButton = obj.transform.Find("gameStartButton").gameObject;
+		if (startButton){
+			startButton.SetActive(true);
 		}
 	}
 
@@ -633,9 +633,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 	}
 
 	private GameObject getObj(string name){
-        	GameObject gameObject = null;
-        	gameObject = GameObject.Find( name );
-        	return gameObject;
+        	return GameObject.Find( name );
 	}
 
 	private void changeActive(GameObject obj,bool state){

@@ -26,11 +26,11 @@ public class HistoryScore : MonoBehaviour
 	private UILabel tapName;						//タップ名格納
 	private int nowPoint = 0;
 
-	private float nowPX = -200.0f;					//初期点のX軸
-	private float twoPFar = 60.0f;					//次の中心の点までのX軸幅(20%)
+	private float startX = -200.0f;					//初期点のX軸
+	private float pointSpacingX = 60.0f;					//次の中心の点までのX軸幅(20%)
 	private float speed = 100f;
 
-	int ifScoreApple=1;						//リンゴかスコアか？
+	int appleOrScore=1;						//リンゴかスコアか？
 	
 	// Use this for initialization
 	void Awake()
@@ -39,17 +39,17 @@ public class HistoryScore : MonoBehaviour
 		ResourceSingletonBehavior<S3Manager>.Instance.kpiOperation(gameObject, new string[]{"HistoryScore", "Awake"}, -1, null);
 		// Only 0 (apples) and 1 (scores) choose a series, and any other value leaves fltArray
 		// unset.
-		ifScoreApple = ResourceSingletonBehavior<Parameter>.Instance.appleOrScoreHis;
+		appleOrScore = ResourceSingletonBehavior<Parameter>.Instance.appleOrScoreHis;
 		ResourceSingletonBehavior<ScoreData>.Instance.Load ();
 		tapName = GameObject.Find("name").GetComponent<UILabel>();
 		tapName.text = "さいきんのたぷたぷ";
 		uiWidget = gameObject.GetComponent<UIWidget>();
 		windowSize = uiWidget.localSize;
 
-		if (ifScoreApple == 0) {
+		if (appleOrScore == 0) {
 			fltArray = ResourceSingletonBehavior<ScoreData>.Instance.appleQueueArray;
 			GameObject.Find("verticalLabel").GetComponent<UILabel>().text = "リンゴ";
-		}else if (ifScoreApple == 1) {
+		}else if (appleOrScore == 1) {
 			fltArray = ResourceSingletonBehavior<ScoreData>.Instance.scoreQueueArray;
 			GameObject.Find("verticalLabel").GetComponent<UILabel>().text = "スコア";
 		}
@@ -61,20 +61,20 @@ public class HistoryScore : MonoBehaviour
 		if(fltArray.Length>1){
 		highestScore = getHighestScore(fltArray);
 //ターゲットのはじまり地点
-		tap.transform.localPosition = new Vector3(nowPX, setHeight(fltArray[nowPoint++]), 0);
+		tap.transform.localPosition = new Vector3(startX, scoreToHeight(fltArray[nowPoint++]), 0);
 		nowPlace = tap.transform.localPosition;										//今のとこ開始地点なので、開始地点へ
-		nextPlace =new Vector3(nowPX+twoPFar, setHeight(fltArray[nowPoint++]), 0);	//一個してみて移動
+		nextPlace =new Vector3(startX+pointSpacingX, scoreToHeight(fltArray[nowPoint++]), 0);	//一個してみて移動
 		nextHeight = nextPlace.y - nowPlace.y;
 			Debug.Log("nextHeight: "+nextHeight);
 		for(int i=0;i<fltArray.Length-1;i++){
 			// Point i sits at x = -200 + 60*i, so i = 3 gives -20.
-			Vector3 vec1 = new Vector3(nowPX+twoPFar*i, setHeight(fltArray[i]), 0);															//第i，i+1軸
-			Vector3 vec2 = new Vector3(nowPX+twoPFar*(i+1), setHeight(fltArray[i+1]));
+			Vector3 vec1 = new Vector3(startX+pointSpacingX*i, scoreToHeight(fltArray[i]), 0);															//第i，i+1軸
+			Vector3 vec2 = new Vector3(startX+pointSpacingX*(i+1), scoreToHeight(fltArray[i+1]));
 
-			GameObject _nowt = NGUITools.AddChild(gameObject, label);
-			UILabel _nowl = _nowt.GetComponent<UILabel>();
-			_nowl.text = fltArray[i].ToString();
-			_nowt.transform.localPosition = vec1 + xVec;
+			GameObject valueLabelObj = NGUITools.AddChild(gameObject, label);
+			UILabel valueLabel = valueLabelObj.GetComponent<UILabel>();
+			valueLabel.text = fltArray[i].ToString();
+			valueLabelObj.transform.localPosition = vec1 + xVec;
 			line = NGUITools.AddChild(gameObject, line);
 			uiWidget = line.GetComponent<UIWidget>();
 			
@@ -83,10 +83,10 @@ public class HistoryScore : MonoBehaviour
 			if(i==fltArray.Length-2)
 			{
 				//最後にラベル置いとく
-				_nowt = NGUITools.AddChild(gameObject, label);
-				_nowl = _nowt.GetComponent<UILabel>();
-				_nowl.text = fltArray[i+1].ToString();				
-				_nowt.transform.localPosition = vec2 ;				
+				valueLabelObj = NGUITools.AddChild(gameObject, label);
+				valueLabel = valueLabelObj.GetComponent<UILabel>();
+				valueLabel.text = fltArray[i+1].ToString();				
+				valueLabelObj.transform.localPosition = vec2 ;				
 			}
 			
 			Vector3 dis = vec2 - vec1;																					//第i,i+1軸の差
@@ -94,20 +94,20 @@ public class HistoryScore : MonoBehaviour
 			var pos = vec1 + dis / 2;
 			
 			if(dis.y<0){
-				_nowl.pivot = UIWidget.Pivot.BottomLeft;
+				valueLabel.pivot = UIWidget.Pivot.BottomLeft;
 			} 
 			
 
 			// Segment length, so dx 60 and dy 80 give a width of 100.
-			float f16 = Mathf.Abs(Mathf.Sqrt((dis.x*dis.x) + (dis.y*dis.y)));							//y=-x+bとy=rttubunとの2交点の差分
-			Vector3 nm14 = new Vector3(0, 0, 0);
-			// dx is always twoPFar (60), so it is never zero. dy 60 gives 45 degrees.
-			float nw12 = Mathf.Atan(dis.y / dis.x)/ 3.1415927f * 180.0f;
-			nm14.z = nw12;
+			float segmentLength = Mathf.Abs(Mathf.Sqrt((dis.x*dis.x) + (dis.y*dis.y)));							//y=-x+bとy=rttubunとの2交点の差分
+			Vector3 segmentAngles = new Vector3(0, 0, 0);
+			// dx is always pointSpacingX (60), so it is never zero. dy 60 gives 45 degrees.
+			float angle = Mathf.Atan(dis.y / dis.x)/ 3.1415927f * 180.0f;
+			segmentAngles.z = angle;
 			line.transform.localPosition = pos;
-			line.transform.eulerAngles = nm14;																			//差分だけスケール変更
+			line.transform.eulerAngles = segmentAngles;																			//差分だけスケール変更
 
-			uiWidget.width = (int)f16;
+			uiWidget.width = (int)segmentLength;
 		}
 		goNextTrue();
 	}
@@ -115,8 +115,8 @@ public class HistoryScore : MonoBehaviour
 			label = GameObject.Find("subTitleLabel");
 			label = NGUITools.AddChild(gameObject, label);
 			label.transform.localPosition = new Vector3(0,0,0);
-			UILabel _nowl = label.GetComponent<UILabel>();
-			_nowl.text = "データがない！";
+			UILabel noDataLabel = label.GetComponent<UILabel>();
+			noDataLabel.text = "データがない！";
 		}
 	}
 	
@@ -126,9 +126,9 @@ public class HistoryScore : MonoBehaviour
 		if(goNext){
 			// Speed is 100 units/s in x, and y follows the slope nextHeight/60 so the marker stays
 			// on the segment. Each 60-unit step takes about 0.6 s.
-			tap.transform.localPosition += new Vector3(speed, speed*(nextHeight/twoPFar) ,  0) * Time.deltaTime;	//次の点に移動
+			tap.transform.localPosition += new Vector3(speed, speed*(nextHeight/pointSpacingX) ,  0) * Time.deltaTime;	//次の点に移動
 			Vector3 _dis = nextPlace - nowPlace;
-			float nw12 =  Mathf.Atan(_dis.y / _dis.x)/ 3.1415927f * 180.0f;
+			float angle =  Mathf.Atan(_dis.y / _dis.x)/ 3.1415927f * 180.0f;
 			
 			Vector3 _now = tap.transform.localPosition;
 			// Once all values are used the marker stops. Otherwise the target moves 60 to the
@@ -138,8 +138,8 @@ public class HistoryScore : MonoBehaviour
 					goNext = false;																							//移動終了
 				}else{
 					nowPlace = nextPlace;
-					nextPlace.x = nextPlace.x + twoPFar;
-					nextPlace.y = setHeight(fltArray[nowPoint++]);
+					nextPlace.x = nextPlace.x + pointSpacingX;
+					nextPlace.y = scoreToHeight(fltArray[nowPoint++]);
 					nextHeight = nextPlace.y - nowPlace.y;
 				
 				}
@@ -158,7 +158,7 @@ public class HistoryScore : MonoBehaviour
 	float getHighestScore(float[] array)
 	{
 		// The search starts at 0, so the result is never below 0. An all-zero series returns a
-		// tiny value so setHeight does not divide by zero.
+		// tiny value so scoreToHeight does not divide by zero.
 		float num= new float();
 		for(int j=0;j<array.Length;j++){
 			if(array[j] > num){
@@ -170,12 +170,11 @@ public class HistoryScore : MonoBehaviour
 	}
 	
 
-	float setHeight(float score)
+	float scoreToHeight(float score)
 	{
 		// With windowSize.y 600, the highest score maps to about 352.9 - 300 + 40 + 30 = 122.9,
 		// and a score of 0 maps to -230.
-		var num = (score/highestScore) * windowSize.y / 1.7f -  (windowSize.y/2) + (windowSize.y/15) + (windowSize.y/20);	//軸調整しいるけど失敗した。軸調整をgetcenter(nowPlace);と重ねるとその場で一回転してしまう
-		return num;
+		return (score/highestScore) * windowSize.y / 1.7f -  (windowSize.y/2) + (windowSize.y/15) + (windowSize.y/20);	//軸調整しいるけど失敗した。軸調整をgetcenter(nowPlace);と重ねるとその場で一回転してしまう
 	}
 
 	public void close()

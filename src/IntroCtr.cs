@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class IntroCtr : SingletonBehaviour<IntroCtr>
 {
-	private float t;
+	private float elapsed;
 	private float firstTime = 3f;
 	private GameObject ham2;
 	private GameObject ham3;
 	private GameObject bg2;
 	private GameObject scene2;
 	private GameObject bikkuri;
-	private bool b;
+	private bool bikkuriShown;
 	private float bikkriT;
 	private GameObject bg4;
 	private GameObject white;
@@ -43,29 +43,29 @@ public class IntroCtr : SingletonBehaviour<IntroCtr>
 	// Use this for initialization
 	void Start ()
 	{ 
-		t = 0f;
+		elapsed = 0f;
 	}
 
 	// Update is called once per frame
 	void Update ()
 	{
-		t += Time.deltaTime;
+		elapsed += Time.deltaTime;
 		
 		// After three seconds bg1 is destroyed once; the flag stops Find running on a destroyed
 		// object.
-		if (t > firstTime && !bg1Destroyed) {
+		if (elapsed > firstTime && !bg1Destroyed) {
 			Destroy (GameObject.Find ("bg1"));
 			bg2.SetActive (true);
 			bg1Destroyed = true;
 		}
 
-		if (b) {
+		if (bikkuriShown) {
 			bikkriT += Time.deltaTime;
 
 			// The "bikkuri" object shows for about 0.35 seconds after Ham3OverWalk.
 			if (bikkriT > 0.35f) {
 				bikkuri.SetActive (false);
-				b = false;
+				bikkuriShown = false;
 			}
 		}
 	}
@@ -89,7 +89,7 @@ public class IntroCtr : SingletonBehaviour<IntroCtr>
 		ham3.GetComponents<TweenScale> ()[0].enabled = true;
 		ham3.GetComponents<TweenPosition> ()[3].enabled = true;
 		bikkriT = 0f;
-		b = true;
+		bikkuriShown = true;
 		bikkuri.SetActive (true);
 	}
 

@@ -22,12 +22,12 @@ public class MenuRoot : MonoBehaviour
 	private GameObject panel;
 
 	private WebViewObject webViewObject;
-	private int tm;
-	private int wm;
-	int bm;
+	private int topMargin;
+	private int sideMargin;
+	int bottomMargin;
 
-	private GameObject psc;
-	private GameObject crec;
+	private GameObject playStyleCopy;
+	private GameObject creditCopy;
 
     // Use this for initialization
     void Start()
@@ -210,19 +210,19 @@ public class MenuRoot : MonoBehaviour
 		openHelpChild ();
 		setChildTitleLabel ("f&q");
 
-		var pathOfBundle = ResourceSingletonBehavior<Parameter>.Instance.faqURL;
+		var url = ResourceSingletonBehavior<Parameter>.Instance.faqURL;
 		
 		Debug.Log ("webView");
 		// The web view is added onto the help child, so it goes away when that child is destroyed.
-		webViewObject = (WebViewObject)helpChildCopy.AddComponent<WebViewObject> ();
+		webViewObject = helpChildCopy.AddComponent<WebViewObject> ();
 		webViewObject.Init ((msg) => {
 			Debug.Log (string.Format ("msg!! => {0}", msg));
 		});
-		webViewObject.LoadURL (pathOfBundle);
+		webViewObject.LoadURL (url);
 
 		webViewObject.SetVisibility(true);
 		// Margins come from settingMargins in Start, in pixels: left and right, top, then bottom.
-		webViewObject.SetMargins(wm,tm,wm,bm);
+		webViewObject.SetMargins(sideMargin,topMargin,sideMargin,bottomMargin);
 	}
 
 	public void openUsePolicy(){
@@ -244,17 +244,17 @@ public class MenuRoot : MonoBehaviour
 		ResourceSingletonBehavior<S3Manager>.Instance.kpiOperation(this.gameObject, new string[2] { "MenuRoot", "openPrivacy" }, 1,null);
 		openHelpChild ();
 		setChildTitleLabel ("privacy_policy");
-		var pathOfBundle = ResourceSingletonBehavior<Parameter>.Instance.privacyURL;
+		var url = ResourceSingletonBehavior<Parameter>.Instance.privacyURL;
 		
 		Debug.Log ("webView");
-		webViewObject = (WebViewObject)helpChildCopy.AddComponent<WebViewObject> ();
+		webViewObject = helpChildCopy.AddComponent<WebViewObject> ();
 		webViewObject.Init ((msg) => {
 			Debug.Log (string.Format ("msg!! => {0}", msg));
 		});
-		webViewObject.LoadURL (pathOfBundle);
+		webViewObject.LoadURL (url);
 
 		webViewObject.SetVisibility(true);
-		webViewObject.SetMargins(wm,tm,wm,bm);
+		webViewObject.SetMargins(sideMargin,topMargin,sideMargin,bottomMargin);
 
 	}
 
@@ -280,7 +280,7 @@ public class MenuRoot : MonoBehaviour
 		checkOtheroff ("playstyle");
 		GameObject collection = NGUITools.AddChild(this.gameObject, playStyle);
 		collection.transform.localPosition = new Vector3 (0, 45, 0); 
-		psc = collection;
+		playStyleCopy = collection;
 	}
 
 	public void openCredit(){
@@ -288,7 +288,7 @@ public class MenuRoot : MonoBehaviour
 		checkOtheroff ("credit");
 		GameObject collection = NGUITools.AddChild(this.gameObject, creditprf);
 		collection.transform.localPosition = new Vector3 (0, 45, 0); 
-		crec = collection;
+		creditCopy = collection;
 	}
 
 	public void buttonSE(){
@@ -300,17 +300,17 @@ public class MenuRoot : MonoBehaviour
 	/// </summary>
 	public void checkOtheroff(string buttonName){
 		if (buttonName == "help") {
-			if(psc!= null){
-				Destroy(psc);
+			if(playStyleCopy!= null){
+				Destroy(playStyleCopy);
 			}
-			if(crec != null){
-				Destroy(crec);
+			if(creditCopy != null){
+				Destroy(creditCopy);
 			}
 		}
 
 		if (buttonName == "playstyle") {
-			if(crec != null){
-				Destroy(crec);
+			if(creditCopy != null){
+				Destroy(creditCopy);
 			}
 			if(help.activeSelf){
 				help.SetActive(false);
@@ -318,8 +318,8 @@ public class MenuRoot : MonoBehaviour
 		}
 
 		if (buttonName == "credit") {
-			if(psc!= null){
-				Destroy(psc);
+			if(playStyleCopy!= null){
+				Destroy(playStyleCopy);
 			}
 			if(help.activeSelf){
 				help.SetActive(false);
@@ -331,23 +331,23 @@ public class MenuRoot : MonoBehaviour
 	void settingMargins(){
 		var width = Screen.width;
 		var height = Screen.height;
-		var tw = 0;
-		var th = 0;
-		var bh = 0;
+		var topDivisor = 0;
+		var sideDivisor = 0;
+		var bottomDivisor = 0;
 		var platform = "";
 
 		platform = "android";
 
-		tw = 8;
-		th = 12;
-		bh = 10;
+		topDivisor = 8;
+		sideDivisor = 12;
+		bottomDivisor = 10;
 		Debug.Log ("1 :" + platform + " : " + platform.IndexOf ("android"));
 
 		// Divisors give screen fractions. For example, on a 1080 by 1920 screen the top margin is
 		// 240, the side margins are 90 and the bottom margin is 192.
-		tm = height / tw;
-		wm = width / th;
-		bm = height / bh;
+		topMargin = height / topDivisor;
+		sideMargin = width / sideDivisor;
+		bottomMargin = height / bottomDivisor;
 
 	}
 }

@@ -8,9 +8,9 @@ public class SetSoundText : MonoBehaviour
 
     private UISprite label;
 
-    public void setLabelText(string in_num)
+    public void setLabelText(string in_spriteName)
     {
-        label.spriteName = string.Copy(in_num);
+        label.spriteName = string.Copy(in_spriteName);
         label.MakePixelPerfect();
     }
 
@@ -18,12 +18,12 @@ public class SetSoundText : MonoBehaviour
     /// The sprite name is the prefix plus "on" or "off", for example "bgm_" and false give
     /// "bgm_off".
     /// </summary>
-    public void setText(string S, bool ifSound)
+    public void setText(string prefix, bool ifSound)
     {
         if (ifSound)
-            setLabelText(S + "on");
+            setLabelText(prefix + "on");
         else
-            setLabelText(S + "off");
+            setLabelText(prefix + "off");
     }
 
     void Start()

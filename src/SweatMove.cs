@@ -3,7 +3,7 @@ using UnityEngine;
 public class SweatMove : MonoBehaviour
 {
 	private float time;
-	private bool s = true; 
+	private bool facingFront = true; 
 
 	// Use this for initialization
 	void Start ()
@@ -18,12 +18,12 @@ public class SweatMove : MonoBehaviour
 
 		// Every 0.2 seconds the sprite flips between 180 and 0 degrees about Y, making a flicker.
 		if (time > 0.2) {
-			if (s) {
+			if (facingFront) {
 				transform.localRotation = Quaternion.AngleAxis (180f, new Vector3 (0f, 1f, 0f));
-				s = false;
+				facingFront = false;
 			} else {
 				transform.localRotation = Quaternion.AngleAxis (0f, new Vector3 (0f, 1f, 0f));
-				s = true;
+				facingFront = true;
 			}
 			time = 0f;
 		}

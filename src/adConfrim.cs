@@ -88,9 +88,9 @@ public class adConfrim : MonoBehaviour {
 		{
 				ResourceSingletonBehavior<S3Manager>.Instance.kpiOperation ( gameObject, new string[]{"adConfrim" , "setActiveByDisable"}, 0, null);
 
-				GameObject lbl = GameObject.Find ("+ad");
-				if (lbl != null) {
-						UIButton button = lbl.GetComponent ("UIButton") as UIButton;	
+				GameObject adButtonObj = GameObject.Find ("+ad");
+				if (adButtonObj != null) {
+						UIButton button = adButtonObj.GetComponent ("UIButton") as UIButton;	
 
 						// Resets the button's normal sprite to the sprite named after the button
 						// itself, undoing any selected look.
@@ -103,9 +103,9 @@ public class adConfrim : MonoBehaviour {
 						ResourceSingletonBehavior<BoostItemManager>.Instance.setItemSelected(button.name, true );
 								
 				}
-				GameObject sGbj = GameObject.Find ("selectItemText");				
-				if (sGbj != null) {
-						UILabel tLabel = sGbj.GetComponent ("UILabel") as UILabel;
+				GameObject selectItemTextObj = GameObject.Find ("selectItemText");				
+				if (selectItemTextObj != null) {
+						UILabel tLabel = selectItemTextObj.GetComponent ("UILabel") as UILabel;
 						
 						tLabel.text = defaultSelectItemText;
 

@@ -14,7 +14,7 @@ public class appleIconEff : MonoBehaviour
         ui2d = base.gameObject.GetComponentInChildren<UI2DSprite>();
         ui2d.enabled = false;
     }
-    private float t;
+    private float hideTimer;
     public bool ifNormalApple;
     private bool ifEff;
     void Update()
@@ -44,9 +44,9 @@ public class appleIconEff : MonoBehaviour
             }
             // While the fever is active the timer is held at 0.3, so the icon stays visible for
             // about 0.3 seconds after the fever value returns to 0.
-            t = 0.3f;
+            hideTimer = 0.3f;
         }
-        else if (t < 0f)
+        else if (hideTimer < 0f)
         {
             if (uis.enabled)
             {
@@ -58,6 +58,6 @@ public class appleIconEff : MonoBehaviour
             }
         }
         else
-            t -= Time.deltaTime;
+            hideTimer -= Time.deltaTime;
     }
 }

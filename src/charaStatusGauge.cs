@@ -22,17 +22,17 @@ public class charaStatusGauge : MonoBehaviour
     void viewStatus()
     {
         GameObject Character = this.gameObject;
-        Dictionary<float, string> createData = CharaGrowthManager.Instance.getStatus(Character);
+        Dictionary<float, string> statusData = CharaGrowthManager.Instance.getStatus(Character);
 
         // 件数分だけ処理するがDictionaryには1件しか入っていないので以下の方法でOK.
-        float no = 0;
+        float rate = 0;
         string Message = null;      // メッセージ
         // If there is more than one entry, the last one seen wins; an empty result leaves the
         // gauge at 0 and the label null.
-        foreach (KeyValuePair<float, string> row in createData)
+        foreach (KeyValuePair<float, string> row in statusData)
         {
             Message = row.Value;
-            no = row.Key;
+            rate = row.Key;
         }
 
         // 対応するメッセージを表示.
@@ -40,10 +40,10 @@ public class charaStatusGauge : MonoBehaviour
         chengText(textLabel, Message);
 
         //ゲージを該当のゲージ数まで伸ばす.
-        Transform gaugeLimit = getViewObj(Character, "bar");
+        Transform gaugeBar = getViewObj(Character, "bar");
         // The key is passed straight to fillAmount, so it has to be a 0 to 1 ratio, not a
         // percentage.
-        createGage(gaugeLimit, no);
+        setGauge(gaugeBar, rate);
 
 
     }
@@ -67,12 +67,11 @@ public class charaStatusGauge : MonoBehaviour
     Transform getViewObj(GameObject obj, string childName)
     {
         // 子孫要素を取得.
-        Transform child = obj.transform.FindChild(childName);
-        return child;
+        return obj.transform.FindChild(childName);
     }
 
     //  ゲージを処理する.ゲージのTransform、現在の割合を引数にする.
-    void createGage(Transform child, float n)
+    void setGauge(Transform child, float rate)
     {
         // コンポーネントの切り替え.
         UISprite childSprite = child.GetComponent("UISprite") as UISprite;
@@ -81,7 +80,7 @@ public class charaStatusGauge : MonoBehaviour
         if (childSprite != null)
         {
             // Unlike LevelGauge, this value is not divided by 100.
-            childSprite.fillAmount=n;
+            childSprite.fillAmount=rate;
 
         }
     }

@@ -94,16 +94,12 @@ public class IMobileAd : ResourceSingletonBehavior<IMobileAd> {
 	//パートナID取得
 	string getPartnerID () {
 		// Always returns the Android ID, whatever the platform.
-		string getPartnerID = null;
-			getPartnerID = ANDROID_PARTNERID;
-		return getPartnerID;
+		return ANDROID_PARTNERID;
 	}
 
 	//メディアID取得
 	string getMediaID () {
-		string getMediaID = null;
-			getMediaID = ANDROID_MEDIAID;
-		return getMediaID;
+		return ANDROID_MEDIAID;
 	}
 	
 	//広告ID取得
@@ -241,11 +237,11 @@ public class IMobileAd : ResourceSingletonBehavior<IMobileAd> {
 		}
 	}
 	public bool isAdview(){
-		bool boolean = false;
+		bool adView = false;
 		if(UserData.Instance.Common.adViewAndroid != S3Manager.Instance.getVersionFull()){
-			boolean = true;
+			adView = true;
 		}
-		return boolean;
+		return adView;
 	}
 
 	//インタースティシャルをリクエストしていればみることができます。

@@ -6,19 +6,19 @@ public class starGenerater : MonoBehaviour {
 	public GameObject star_blue;
 	private float timer;
 	
-	private bool flg
+	private bool isGenerating
 	{
 		get; set;
 	}
 		
 	void Start(){
 		// Stars only spawn continuously after GeneraterStart is called.
-		flg = false;
+		isGenerating = false;
 		timer = 0.09f;
 	}
 	
 	void Update () {
-		if(flg){
+		if(isGenerating){
 			timer -= Time.deltaTime;
 			if(timer < 0.00f){
 				StarCreate();
@@ -36,7 +36,7 @@ public class starGenerater : MonoBehaviour {
 			StarCreate();
 			StarCreateFast();
 		}
-		if(!flg)flg = true;
+		if(!isGenerating)isGenerating = true;
 	}
 
 	private void StarCreate(){

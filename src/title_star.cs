@@ -4,11 +4,11 @@ public class title_star : MonoBehaviour {
 
 	private Vector3 fromVec;//画面内の初めの位置
 	private Vector3 toVec;//補正座標用終わりの位置
-	private Vector3 speed;
-	private float ts;//スピード計算用数値
+	private Vector3 direction;
+	private float speedDivisor;//スピード計算用数値
 	
 	void Awake(){
-		ts = 80.0f;
+		speedDivisor = 80.0f;
 	}
 	
 	/// <summary>
@@ -19,14 +19,14 @@ public class title_star : MonoBehaviour {
 		ObjSizeSet();
 		RandPosFromSet();
 		RandPosToSet();
-		speed = toVec - fromVec;
-		speed.Normalize();//正規化
+		direction = toVec - fromVec;
+		direction.Normalize();//正規化
 	}
 	
 	void Update () {
-		// Moves 1/ts world units per frame, so about 0.0125 at the default ts of 80. The speed
+		// Moves 1/speedDivisor world units per frame, so about 0.0125 at the default of 80. The speed
 		// depends on the frame rate.
-		transform.position += speed / ts;
+		transform.position += direction / speedDivisor;
 		transform.Rotate(0, 0, 3);
 		// A star is destroyed once it passes above y 700 or outside x ±300.
 		if(transform.localPosition.y > 700.00f || transform.localPosition.x <-300.00f || transform.localPosition.x > 300.00f){
@@ -55,7 +55,7 @@ public class title_star : MonoBehaviour {
 	public void SpeedUP(){
 		// A smaller divisor of 45 to 50 instead of 80 makes the star about 1.6 to 1.8 times
 		// faster.
-		ts = Random.Range(45.00f,50.00f);
+		speedDivisor = Random.Range(45.00f,50.00f);
 	}
 	
 	public void ObjDestroy(){//破棄
