@@ -28,16 +28,16 @@ public class AppleTree : UnityEngine.MonoBehaviour
 
 	private void Start(){
 
-		System.Collections.Generic.List<int> tempList = ResourceSingletonBehavior<UserData>.Instance.Common.treeAppleList;
+		System.Collections.Generic.List<int> treeAppleList = ResourceSingletonBehavior<UserData>.Instance.Common.treeAppleList;
 		long lastTime = ResourceSingletonBehavior<UserData>.Instance.Common.treeUpdateTime;
 		long nowTime = System.DateTime.UtcNow.Ticks;
 		// A first run (no saved time) fills the tree up to INIT_APPLE_COUNT and starts the regrow
 		// timer.
 		if(lastTime <= 0L){
-			if(tempList.Count < INIT_APPLE_COUNT){
-				int count = INIT_APPLE_COUNT - tempList.Count;
+			if(treeAppleList.Count < INIT_APPLE_COUNT){
+				int count = INIT_APPLE_COUNT - treeAppleList.Count;
 				for(int i = 0 ; i < count ; ++i){
-					tempList.Add((int)ItemData.TYPE.APPLE);
+					treeAppleList.Add((int)ItemData.TYPE.APPLE);
 				}
 			}
 			ResourceSingletonBehavior<UserData>.Instance.Common.treeUpdateTime = nowTime;
@@ -48,10 +48,10 @@ public class AppleTree : UnityEngine.MonoBehaviour
 			if (POP_TIME <= elapsedTime) {
 				// Number of apples earned since the last update, capped by the free pop slots.
 				// Example: 7 hours elapsed with 2 apples on a 5-slot tree gives min(3, 2) = 2.
-				int popCount = UnityEngine.Mathf.Min(this.popList.childCount - tempList.Count, (int)(elapsedTime / POP_TIME));
+				int popCount = UnityEngine.Mathf.Min(this.popList.childCount - treeAppleList.Count, (int)(elapsedTime / POP_TIME));
 				// Only one golden apple is allowed on the tree at a time; once one exists or is
 				// rolled, the rest are plain apples.
-				bool goldenHit = tempList.Contains(((int)ItemData.TYPE.GOLDEN_APPLE));
+				bool goldenHit = treeAppleList.Contains(((int)ItemData.TYPE.GOLDEN_APPLE));
 				for (int i = 0; i < popCount; ++i) {
 					int appleType = (int)ItemData.TYPE.APPLE;
 					if(false == goldenHit) {
@@ -61,9 +61,9 @@ public class AppleTree : UnityEngine.MonoBehaviour
 							goldenHit = true;
 						}
 					}
-					tempList.Add(appleType);
+					treeAppleList.Add(appleType);
 				}
-				if (tempList.Count < this.popList.childCount) {
+				if (treeAppleList.Count < this.popList.childCount) {
 					// While the tree still has free slots, the saved time advances only by whole
 					// pop periods, so the leftover part of a period carries over to the next
 					// launch instead of being lost.
@@ -80,13 +80,13 @@ public class AppleTree : UnityEngine.MonoBehaviour
 		}
 
 		UnityEngine.Vector3 uiScale = SingletonBehaviour<HomeMain>.Instance.uiRoot.transform.localScale;
-		for(int idx = 0 ; idx < tempList.Count ; ++idx){
+		for(int idx = 0 ; idx < treeAppleList.Count ; ++idx){
 			// Each saved apple index maps to a PopList child, so the list must never grow past
 			// popList.childCount.
 			UnityEngine.Transform childTransform = popList.GetChild(idx);
 			if(childTransform){
 				UnityEngine.GameObject tempGameObject = null;
-				switch((ItemData.TYPE)tempList[idx]){
+				switch((ItemData.TYPE)treeAppleList[idx]){
 					case ItemData.TYPE.APPLE:		tempGameObject = UnityEngine.Object.Instantiate(SingletonBehaviour<HomeMain>.Instance.prefabApple,childTransform.position,childTransform.rotation)as UnityEngine.GameObject;break;
 					case ItemData.TYPE.GOLDEN_APPLE:tempGameObject = UnityEngine.Object.Instantiate(SingletonBehaviour<HomeMain>.Instance.prefabGoldenApple,childTransform.position,childTransform.rotation)as UnityEngine.GameObject;break;
 					default:break;

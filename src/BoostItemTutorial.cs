@@ -9,7 +9,7 @@ public class BoostItemTutorial : SceneTutorial
 	private PartsButton buttonStart;
 	private PartsButton buttonHome;
 	private BoostItem itemTime;
-	private BoostItem itemScore;
+	private BoostItem itemChoco;
 	private BoostItem itemBomb;
 	private BoostItem itemSpeed;
 	private BoostItem itemSkill;
@@ -22,26 +22,26 @@ public class BoostItemTutorial : SceneTutorial
 		// This relies on BoostItemMain having already set uiRoot in its own Awake, which is where
 		// it instantiates this prefab.
 		uiRoot = BoostItemMain.Instance.uiRoot;
-		Transform transHome = uiRoot.transform.FindChild( "BottomBtns" );
-		GameObject objHome;
-		objHome = transHome.FindChild( "buttonStart" ).gameObject;
-		buttonStart = objHome.GetComponent<PartsButton>();
-		objHome = transHome.FindChild( "buttonHome" ).gameObject;
-		buttonHome = objHome.GetComponent<PartsButton>();
+		Transform transBottomBtns = uiRoot.transform.FindChild( "BottomBtns" );
+		GameObject objChild;
+		objChild = transBottomBtns.FindChild( "buttonStart" ).gameObject;
+		buttonStart = objChild.GetComponent<PartsButton>();
+		objChild = transBottomBtns.FindChild( "buttonHome" ).gameObject;
+		buttonHome = objChild.GetComponent<PartsButton>();
 		
 		Transform transItem = uiRoot.transform.FindChild( "items" );
-		objHome = transItem.FindChild( "+time" ).gameObject;
-		itemTime = objHome.GetComponent<BoostItem>();
-		objHome = transItem.FindChild( "-choco" ).gameObject;
-		itemScore = objHome.GetComponent<BoostItem>();
-		objHome = transItem.FindChild( "+bomb" ).gameObject;
-		itemBomb = objHome.GetComponent<BoostItem>();
-		objHome = transItem.FindChild( "+speed" ).gameObject;
-		itemSpeed = objHome.GetComponent<BoostItem>();
-		objHome = transItem.FindChild( "+skill" ).gameObject;
-		itemSkill = objHome.GetComponent<BoostItem>();
-		objHome = transItem.FindChild("+ad").gameObject;
-		itemAD = objHome.GetComponent<BoostItem>();
+		objChild = transItem.FindChild( "+time" ).gameObject;
+		itemTime = objChild.GetComponent<BoostItem>();
+		objChild = transItem.FindChild( "-choco" ).gameObject;
+		itemChoco = objChild.GetComponent<BoostItem>();
+		objChild = transItem.FindChild( "+bomb" ).gameObject;
+		itemBomb = objChild.GetComponent<BoostItem>();
+		objChild = transItem.FindChild( "+speed" ).gameObject;
+		itemSpeed = objChild.GetComponent<BoostItem>();
+		objChild = transItem.FindChild( "+skill" ).gameObject;
+		itemSkill = objChild.GetComponent<BoostItem>();
+		objChild = transItem.FindChild("+ad").gameObject;
+		itemAD = objChild.GetComponent<BoostItem>();
 
 		UseTapDown();
 		
@@ -57,7 +57,7 @@ public class BoostItemTutorial : SceneTutorial
 		buttonStart.boxCollider.enabled = false;
 		buttonHome.boxCollider.enabled = false;
 		itemTime.boxCollider.enabled = false;
-		itemScore.boxCollider.enabled = false;
+		itemChoco.boxCollider.enabled = false;
 		itemBomb.boxCollider.enabled = false;
 		itemSpeed.boxCollider.enabled = false;
 		itemSkill.boxCollider.enabled = false;

@@ -45,8 +45,7 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
 
     //現在の経験値数を取得
     public int getExp(){
-        UserData.UserChara userChara = UserData.Instance.GetSelectChara();
-        return userChara.exp;
+        return UserData.Instance.GetSelectChara().exp;
     }
 
     //現在のレヴェルを取得
@@ -125,12 +124,12 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
     public float getNowPercent(){
         int nowExp = getExp();
         int nowLevelIndex = getLevelIndex();
-        int nowLevel = levelMap [nowLevelIndex];
+        int nowLevelExp = levelMap [nowLevelIndex];
         if (nowLevelIndex < levelMap.Length - 1) {
-            int nextLevel = levelMap [nowLevelIndex + 1];
+            int nextLevelExp = levelMap [nowLevelIndex + 1];
             // Returns 0 to 100 within the current level. For example, exp 75 at threshold 60 with
             // the next threshold at 90 gives 50. At the last level it returns 100.
-            return (float)(nowExp - nowLevel) / (float)(nextLevel - nowLevel) * 100;
+            return (float)(nowExp - nowLevelExp) / (float)(nextLevelExp - nowLevelExp) * 100;
         }
         return 100.0f;
     }
@@ -145,9 +144,9 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
 
         int i = 0;
         int cnt_i = 0;
-        int getExpNum = getExp();
-        string criteria = null;
-        float pointNum = 0;
+        int nowExp = getExp();
+        string title = null;
+        float progress = 0;
         bool serchFlag = false;
 
         foreach (var keyValue in map) {
@@ -155,7 +154,7 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
             keys[i]     = keyValue.Key;
             // Stops at the first key above the current exp. That key is treated as the next
             // threshold; a title starts at its own key.
-            if(getExpNum < keyValue.Key){
+            if(nowExp < keyValue.Key){
                 index = i;
                 cnt_i ++;
                 break;
@@ -163,29 +162,28 @@ public class CharaGrowthManager : ResourceSingletonBehavior<CharaGrowthManager>{
             i ++;
         }
         //先に一回越えている場合
-        if(index == 0 & getExpNum > 0){
+        if(index == 0 & nowExp > 0){
             serchFlag = true;
         }
         if(serchFlag){
             //最終レベル
-            criteria = values[map.Count-1];
-            pointNum = 100.0f;
-        }else if(getExpNum == 0 ){
+            title = values[map.Count-1];
+            progress = 100.0f;
+        }else if(nowExp == 0 ){
             //レヴェルゼロ
-            criteria = values[0];
-            pointNum = 0.0f;
+            title = values[0];
+            progress = 0.0f;
         }else{
             //現在レベル
-            int beforeIndex = keys[index - 1];
-            int afterIndex = keys[index];
-            criteria = values[index - 1];
+            int beforeKey = keys[index - 1];
+            int afterKey = keys[index];
+            title = values[index - 1];
             // Example with map 01 and exp 100: the next key is 150 and the previous key is 60. The
             // title is "おんしらず" and the progress is (100-60)/(150-60) ≈ 0.44.
-            pointNum = (float)(getExpNum - beforeIndex) / (float)(afterIndex - beforeIndex) ;
+            progress = (float)(nowExp - beforeKey) / (float)(afterKey - beforeKey) ;
         }
-        Dictionary<float,string> newmap = new Dictionary<float,string>() {
-            {pointNum,criteria}
+        return new Dictionary<float,string>() {
+            {progress,title}
         };
-        return newmap;
     }
 }

@@ -103,8 +103,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 			return;
 		}
 
-		string callMethod = this.GetType().FullName;
-		ResourceSingletonBehavior<S3Manager>.Instance.setPlayID( this.gameObject, callMethod );
+		ResourceSingletonBehavior<S3Manager>.Instance.setPlayID( this.gameObject, this.GetType().FullName );
 		ResourceSingletonBehavior<S3Manager>.Instance.kpiOperation( this.gameObject, new string[] { "GameMain", "Awake" } );
         	ResourceSingletonBehavior<S3Manager>.Instance.kpiHistoryPlay(0,0,0,lifeTime,new string[] { "GameMain", "Awake" });
 	        ResourceSingletonBehavior<S3Manager>.Instance.kpiHistoryPlayBp(new string[] { "GameMain", "Awake" });

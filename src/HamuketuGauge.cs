@@ -9,13 +9,13 @@ public class HamuketuGauge : MonoBehaviour {
 	private UISprite spriteWhite;
 	private UISprite spriteGauge;
 	private UISprite spriteStar;
-	private float count;
+	private float blinkTimer;
 	private float alphaSum;
 	
 	// Use this for initialization
 	void Start() {
 		// Seconds between gauge blinks.
-		count = 0.5f;
+		blinkTimer = 0.5f;
 		
 		button = GetComponent<UIButton>();
 		button.enabled = false;
@@ -82,7 +82,7 @@ public class HamuketuGauge : MonoBehaviour {
 		// changes.
 		float addValue = Time.deltaTime / (1f/60f);
 		
-		count -= Time.deltaTime;
+		blinkTimer -= Time.deltaTime;
 		
 		alphaSum += ResourceSingletonBehavior<Parameter>.Instance.flashSpeedRatio * addValue;
 		// abs(sin) pulses from 0 to 1 twice per 2π of alphaSum.
@@ -91,10 +91,10 @@ public class HamuketuGauge : MonoBehaviour {
 			value *= -1f;
 		}
 		
-		if(count <= 0.0f) {
+		if(blinkTimer <= 0.0f) {
 			// Negating alpha every 0.5 s hides and shows the gauge in turn.
 			spriteGauge.color = new Color(1.0f, 1.0f, 1.0f, spriteGauge.color.a * -1.0f);
-			count = 0.5f;
+			blinkTimer = 0.5f;
 		}
 		
 		value *= ResourceSingletonBehavior<Parameter>.Instance.alphaVec;

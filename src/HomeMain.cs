@@ -13,7 +13,7 @@ public class HomeMain : SingletonBehaviour<HomeMain>
 	public HomePlayerUnit playerUnit { get; private set; }
 
 	public static bool adDisplayMode = false;
-	private float adProbability;
+	private float adRoll;
 
 	private float threshold = 10f;
 
@@ -69,10 +69,10 @@ public class HomeMain : SingletonBehaviour<HomeMain>
 		ResourceSingletonBehavior<IMobileAd>.Instance.request(ResourceSingletonBehavior<IMobileAd>.Instance.getConstIcon(), "home");
 
 		// 広告確率表示.
-		adProbability = UnityEngine.Random.Range(0f, 100f);
+		adRoll = UnityEngine.Random.Range(0f, 100f);
 		// adDisplayMode is true with a chance of threshold percent, 10 by default, rolled once per
 		// Awake and kept in a static field.
-		adDisplayMode = adProbability < threshold;
+		adDisplayMode = adRoll < threshold;
 	}
 
 	private void Start()

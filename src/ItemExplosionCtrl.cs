@@ -6,15 +6,15 @@ using UnityEngine;
 public class ItemExplosionCtrl : ItemCtrl {
 	private Animator animator;
 	private float defaultAnimatorSpeed;
-	private float explosionIndex = 1.0f;
+	private float explosionRange = 1.0f;
 	private bool ifBlockSound = true;
 	private bool ifBombSound = true;
 
 	public override void Awake() {
 		type = ItemData.TYPE.EXPLOSION;
-		// With explosionIndex 1 the radius is 1.5 block widths, reaching the neighbours next to
+		// With explosionRange 1 the radius is 1.5 block widths, reaching the neighbours next to
 		// the centre block.
-		radius = (explosionIndex + 0.5f) * SingletonBehaviour<GameMain>.Instance.stageCtrl.spriteSize.x;
+		radius = (explosionRange + 0.5f) * SingletonBehaviour<GameMain>.Instance.stageCtrl.spriteSize.x;
 		pause = false;
 		animator = GetComponent<Animator>();
 		defaultAnimatorSpeed = animator.speed;
@@ -43,14 +43,14 @@ public class ItemExplosionCtrl : ItemCtrl {
 		for(int x=index.x - explosionEffectMax; x<=index.x + explosionEffectMax; ++x){
 			for(int y=index.y - explosionEffectMax; y<=index.y + explosionEffectMax; ++y){
 				
-				BlockData.TYPE type = stageCtrl.getBlockType(x, y);
-				if(type != BlockData.TYPE.ERROR && type != BlockData.TYPE.NONE){
+				BlockData.TYPE blockType = stageCtrl.getBlockType(x, y);
+				if(blockType != BlockData.TYPE.ERROR && blockType != BlockData.TYPE.NONE){
 					// いたのでこれはあたり判定！
 					Vector2 pos2D = stageCtrl.getBlockPosition(x, y);
 					if(hitCheck(pos2D, stageCtrl.blockRadius)){
 						
 						bool ifdest = false;
-						if(type == BlockData.TYPE.BOMB){
+						if(blockType == BlockData.TYPE.BOMB){
 							ifdest = stageCtrl.setBlockBreak(x, y, false, ifBombSound);
 							// Only the first bomb and the first plain block broken play their
 							// sound, so a large blast does not stack sounds.

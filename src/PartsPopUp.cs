@@ -39,21 +39,21 @@ public class PartsPopUp : MonoBehaviour {
 		boxCollider.enabled = enableCollider;
 		
 		if(isTurn) {
-			Quaternion windowBaseEuler = windowBase.transform.localRotation;
-			Quaternion labelEuler = uiLabel.transform.localRotation;
+			Quaternion windowBaseRotation = windowBase.transform.localRotation;
+			Quaternion labelRotation = uiLabel.transform.localRotation;
 			// This adds to the raw quaternion y component, not to an Euler angle.
-			windowBaseEuler.y += 180.0f;
-			labelEuler.y += -180.0f;
+			windowBaseRotation.y += 180.0f;
+			labelRotation.y += -180.0f;
 			
-			windowBase.transform.localRotation = windowBaseEuler;
-			uiLabel.transform.localRotation    = labelEuler;
-			tapIcon.transform.localRotation    = labelEuler;
+			windowBase.transform.localRotation = windowBaseRotation;
+			uiLabel.transform.localRotation    = labelRotation;
+			tapIcon.transform.localRotation    = labelRotation;
 			
-			Vector3 labelPosition = new Vector3(-300.0f, 0.0f, 0.0f);
+			Vector3 tapIconOffset = new Vector3(-300.0f, 0.0f, 0.0f);
 
 			// Moves the tap icon 300 units left to follow the mirrored window; repeated calls with
 			// isTurn add up.
-			tapIcon.transform.localPosition += labelPosition;
+			tapIcon.transform.localPosition += tapIconOffset;
 		}
 	}
 	

@@ -27,25 +27,25 @@ public class PlaySound : ResourceSingletonBehavior<PlaySound>
 
     }
 
-    public void sePlay(string obj)
+    public void sePlay(string seName)
     {
         if (ResourceSingletonBehavior<UserConfig>.Instance.SEOn)
         {
             // The effect plays only while sound effects are turned on.
-            SoundPlayer.instance.playSE(obj);
+            SoundPlayer.instance.playSE(seName);
         }
     }
 
     //音源再生
     public void setBGM()
     {
-		string name = Application.loadedLevelName;
-        if (name == "game")
+		string sceneName = Application.loadedLevelName;
+        if (sceneName == "game")
         {
 
             GameObject gameObj;
             //再生する音源を選ぶ
-            if (gameObj = GameObject.Find(name + "bgm"))
+            if (gameObj = GameObject.Find(sceneName + "bgm"))
             {
                 AudioSource[] sources = gameObj.GetComponents<AudioSource>();
                 sources[0].mute = !ResourceSingletonBehavior<UserConfig>.Instance.BGMOn;

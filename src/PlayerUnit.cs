@@ -140,9 +140,9 @@ public class PlayerUnit : MonoBehaviour {
 			scrollSpeed = stageCtrl.spriteSize.y * scrollLineNum - moveSum;
 			ctrlMode = CTRLMODE.NORMAL;
 		}
-		Vector3 sumPos = new Vector3( 0.0f, scrollSpeed, 0.0f );
+		Vector3 scrollStep = new Vector3( 0.0f, scrollSpeed, 0.0f );
 		moveSum += scrollSpeed;
-		transform.position += sumPos;
+		transform.position += scrollStep;
 	}
 
 	private void UnitRun() {

@@ -24,15 +24,14 @@ public class ResultMain : SingletonBehaviour<ResultMain> {
 	public UIRoot uiRoot { get; private set; }
 	
 	private void Awake() {
-		GameObject fenroVio = GameObject.Find("UI Root");
-		uiRoot = fenroVio.GetComponent<UIRoot>();
+		uiRoot = GameObject.Find("UI Root").GetComponent<UIRoot>();
 		
 		
 		// The tutorial overlay is created only while the result tutorial flag is unset.
 		bool resultFlag = ResourceSingletonBehavior<UserConfig>.Instance.Tutorial.resultFlag;
 		if(resultFlag == false){
-			UnityEngine.Object chara_prefab = Resources.Load("prefab/result/ResultTutorial");
-			UnityEngine.Object.Instantiate(chara_prefab);
+			UnityEngine.Object tutorialPrefab = Resources.Load("prefab/result/ResultTutorial");
+			UnityEngine.Object.Instantiate(tutorialPrefab);
 		}
 		snsMessage = false;
 		lineBtn = GameObject.Find("lineBtn");
@@ -94,10 +93,9 @@ public class ResultMain : SingletonBehaviour<ResultMain> {
 	/// <returns>The text.</returns>
 	private string snsText(){
 		// Uses GameScore.apple, not the viewAppleCnt shown on the result counter.
-		string snsText = "くっきーくらっしゅ でリンゴ" + GameScore.instance.apple + "コをあつめたよ！"
+		return "くっきーくらっしゅ でリンゴ" + GameScore.instance.apple + "コをあつめたよ！"
 						+"ひとみは["+ hitomi + "]、けなみは[" + kenami +"]、そしておなかは["+ onaka + "]のとってもいい子！"
 						+" #くっきーくらっしゅ";
-		return snsText;
 	}
 	/// <summary>
 	/// Sns check.

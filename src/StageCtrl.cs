@@ -110,14 +110,14 @@ public class StageCtrl : MonoBehaviour {
 		IntPosition2D result;
 		result.x = -1;
 		result.y = -1;
-		float lineCenter = (underLineNum) * spriteSize.y;
-		float clippingLeftRight = 480f;
+		float underLinesHeight = (underLineNum) * spriteSize.y;
+		float halfScreenHeight = 480f;
 		// Maps x in −(270 − diffX)..(270 − diffX) to columns 0..blockMax−1; left of the edge gives
 		// −1 or less.
-		result.x = (int)Mathf.Floor( blockMax * ( ( in_x + ( ( 540.0f - diffX * 2.0f ) / 2.0f ) ) / ( 540.0f - diffX * 2.0f ) ) );
+		result.x = (int)Mathf.Floor( blockMax * ( ( in_x + ( ( MainCamera.width - diffX * 2.0f ) / 2.0f ) ) / ( MainCamera.width - diffX * 2.0f ) ) );
 		// Grid covers the 960 px screen plus underLineNum rows below; the index is flipped so row
 		// 0 is at the top. Out of range results are caught by the callers.
-		result.y = (int)( lineMax * ( ( in_y + ( clippingLeftRight + lineCenter ) ) / ( 960.0f + lineCenter ) ) );
+		result.y = (int)( lineMax * ( ( in_y + ( halfScreenHeight + underLinesHeight ) ) / ( MainCamera.height + underLinesHeight ) ) );
 		result.y = lineMax - 1 - result.y;
 		return result;
 	}
@@ -308,11 +308,11 @@ public class StageCtrl : MonoBehaviour {
 	}
 
 	LINEDATA createLine( int index, int[,] data = null, int dataIndex = -1 ) {
-		LINEDATA temp = new LINEDATA();
-		temp.blockNum = blockMax;
+		LINEDATA line = new LINEDATA();
+		line.blockNum = blockMax;
 		// Row top: row 0 at y 480 and each following row 80 px lower.
-		temp.y = -index * spriteSize.y + 480f;
-		for (int indexX=0;indexX<temp.blockNum;indexX++) {
+		line.y = -index * spriteSize.y + 480f;
+		for (int indexX=0;indexX<line.blockNum;indexX++) {
 			BlockData.TYPE blockType = BlockData.TYPE.ERROR;
 			if ( data != null && 0 <= dataIndex ) {
 				// Fixed layout rows come from mapdata; others draw types uniformly from randTbl,
@@ -323,10 +323,10 @@ public class StageCtrl : MonoBehaviour {
 				int randIndex = Random.Range( 0, randTbl.Count );
 				blockType = (BlockData.TYPE)randTbl[randIndex];
 			}
-			BlockData block = createBlock( blockType, indexX, temp.y );
-			temp.block.Add(block);
+			BlockData block = createBlock( blockType, indexX, line.y );
+			line.block.Add(block);
 		}
-		return temp;
+		return line;
 	}
 
 	public void changeBlock( BlockData block, BlockData.TYPE type ) {
@@ -336,10 +336,10 @@ public class StageCtrl : MonoBehaviour {
 		// Builds the new block at the old one's column and row, then destroys the old GameObject.
 		BlockData newBlock = createBlock( type, index.x, lineData.y );
 		if ( newBlock != null ) {
-			BlockData temp = lineData.block[index.x];
+			BlockData oldBlock = lineData.block[index.x];
 			lineData.block[index.x] = newBlock;
-			Destroy( temp.obj );
-			temp.obj = null;
+			Destroy( oldBlock.obj );
+			oldBlock.obj = null;
 		}
 	}
 
@@ -367,7 +367,7 @@ public class StageCtrl : MonoBehaviour {
 		itemDictionary = new Dictionary<ItemData.TYPE, List<ItemCtrl>>();
 
 		// ステージなどのサイズ決め
-		float basisSize = 960.0f / dispLineNum ;
+		float basisSize = MainCamera.height / dispLineNum ;
 		spriteSize = new Vector3( basisSize, basisSize, 0.0f );
 		blockRadius = spriteSize.x * 0.5f;
 		// 移動量リセット
@@ -384,7 +384,7 @@ public class StageCtrl : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		float width = 540.0f;
+		float width = MainCamera.width;
 
 		// パラメータパック
 		int[,] mapdata = ResourceSingletonBehavior <Parameter>.Instance.mapdata;
@@ -453,7 +453,7 @@ public class StageCtrl : MonoBehaviour {
 				scrollSpeed = spriteSize.y * scrollLineNum - moveSum;
 				ctrlMode = CTRLMODE.NORMAL;
 			}
-			Vector3 sumPos = new Vector3( 0.0f, scrollSpeed, 0.0f );
+			Vector3 scrollStep = new Vector3( 0.0f, scrollSpeed, 0.0f );
 			moveSum += scrollSpeed;
 			mapList.ForEach (line =>
 			{
@@ -462,7 +462,7 @@ public class StageCtrl : MonoBehaviour {
 				{
 					if( block != null )
 					{
-						block.addPos( sumPos );
+						block.addPos( scrollStep );
 					}
 				} );
 			});

@@ -34,9 +34,9 @@ public class UserConfig : ResourceSingletonBehavior<UserConfig> {
             bgmOn = true;
         }
 
-        public void sePlay(string obj){
+        public void sePlay(string seName){
             if (seOn == true)
-                SoundPlayer.instance.playSE(obj);
+                SoundPlayer.instance.playSE(seName);
         }
     }
 

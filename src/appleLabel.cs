@@ -7,21 +7,21 @@ public class appleLabel : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		getAppleCnt();
+		showAppleCount();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 	}
 
-	private void getAppleCnt() {
+	private void showAppleCount() {
 		// Always this object; the null check below never fails.
-		GameObject tmpButton = gameObject.gameObject;
+		GameObject labelObj = gameObject.gameObject;
 
-		if(tmpButton != null) {
+		if(labelObj != null) {
 			// The parent's name selects the counter: a name containing "gold" shows golden apples,
 			// any other shows apples.
-			GameObject cookieImage  = tmpButton.transform.parent.gameObject;
+			GameObject cookieImage  = labelObj.transform.parent.gameObject;
 			int appleCnt      = 0;
 			
 			string patternGold = @"gold";
@@ -34,7 +34,7 @@ public class appleLabel : MonoBehaviour {
 				appleCnt = ResourceSingletonBehavior<UserData>.Instance.Common.apple;
 			}
 
-			chengText(tmpButton, appleCnt.ToString());
+			chengText(labelObj, appleCnt.ToString());
 		}
 	}
 	private void chengText(GameObject obj, string labelValue){

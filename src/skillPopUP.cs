@@ -16,7 +16,7 @@ public class skillPopUP : MonoBehaviour {
 
     SkillData selectSkill;
 
-    UILabel backButton;
+    UILabel backButtonLabel;
 
     // Use this for initialization
     void Awake()
@@ -34,7 +34,7 @@ public class skillPopUP : MonoBehaviour {
         skillGauge = GameObject.Find("skillLevelGauge");
         gaugeSprite = GameObject.Find("skillbar").GetComponent<UISprite>();
 
-        backButton = GameObject.Find("closeButton/nameLabel").GetComponent<UILabel>();
+        backButtonLabel = GameObject.Find("closeButton/nameLabel").GetComponent<UILabel>();
     }
 
 
@@ -44,7 +44,7 @@ public class skillPopUP : MonoBehaviour {
         // Fixes the pop-up at 215 units up in its parent's local space.
         this.transform.localPosition = new Vector3(0, 215, 0);
 
-        backButton.text = "戻る";
+        backButtonLabel.text = "戻る";
     }
     
     // Update is called once per frame
@@ -165,26 +165,26 @@ public class skillPopUP : MonoBehaviour {
         // gives 0.
         string pattern = "[0-9]{2}";
 
-        string spriteName = "0";
+        string idText = "0";
 
         System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(pattern);
         System.Text.RegularExpressions.Match match = regex.Match(buttonName);
         if (match.Success)
         {
-            spriteName = match.ToString();
+            idText = match.ToString();
             // Drops a leading zero so "05" parses as 5.
-            if (spriteName.Substring(0, 1) == "0")
+            if (idText.Substring(0, 1) == "0")
             {
-                spriteName= spriteName.Substring(1);
+                idText= idText.Substring(1);
             }
 
         }
         else
         {
-            spriteName = "0";
+            idText = "0";
         }
 
-        return int.Parse(spriteName);
+        return int.Parse(idText);
     }
 
 }

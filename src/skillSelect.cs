@@ -170,10 +170,10 @@ public class skillSelect : MonoBehaviour {
 		}
 		
 		//設定された選択中のスキルボタン名
-		string name = this.getDefultSkillButtonName(0);
+		string selectedButtonName = this.getDefultSkillButtonName(0);
 		
 		//設定されているボタン名と引数が同じだったら選択中
-		if(name == buttonName){
+		if(selectedButtonName == buttonName){
 			return true;
 		}
 		else{
@@ -255,13 +255,13 @@ public class skillSelect : MonoBehaviour {
 		
 		//new有りスキル設定
 		this.setNew();
-        this.newEnabled(btn);
+        this.hideNewLabel(btn);
 	}
 
 	/**
 	 * newスキル解除
 	 */
-	private void newEnabled(UIButton button){
+	private void hideNewLabel(UIButton button){
 
 		this.setNew ();
 		UILabel lbl = (button.transform.FindChild("new")).GetComponent<UILabel>();
@@ -296,7 +296,7 @@ public class skillSelect : MonoBehaviour {
 		if (button.normalSprite == button.name) {
 			
 			// newスキル解除
-			this.newEnabled(button);
+			this.hideNewLabel(button);
 
 			//新状態 OnState
 			button.normalSprite = button.name + "On";
