@@ -63,7 +63,7 @@ public class BlockFactory
 		
 		public override BlockData create()
 		{
-			BlockData data					= new BlockData() as BlockData;
+			BlockData data					= new BlockData();
 			data.obj						= Object.Instantiate( prefab );
 			data.type						= BlockData.TYPE.NORMAL;
 			data.life						= 1;
@@ -93,7 +93,7 @@ public class BlockFactory
 
 		public override BlockData create()
 		{
-			HardBlockData data				= new HardBlockData() as HardBlockData;
+			HardBlockData data				= new HardBlockData();
 			data.obj						= Object.Instantiate( prefab );
 			data.type						= BlockData.TYPE.HARD;
 			// This is the only type that needs two hits. Every other block starts with life 1.
@@ -120,7 +120,7 @@ public class BlockFactory
 		
 		public override BlockData create()
 		{
-			AppleBlockData data				= new AppleBlockData() as AppleBlockData;
+			AppleBlockData data				= new AppleBlockData();
 			data.obj						= Object.Instantiate( prefab );
 			data.type						= BlockData.TYPE.APPLE;
 			data.life						= 1;
@@ -148,7 +148,7 @@ public class BlockFactory
 		
 		public override BlockData create()
 		{
-			GoldenAppleBlockData data		= new GoldenAppleBlockData() as GoldenAppleBlockData;
+			GoldenAppleBlockData data		= new GoldenAppleBlockData();
 			data.obj						= Object.Instantiate( prefab );
 			data.type						= BlockData.TYPE.GOLDEN_APPLE;
 			data.life						= 1;
@@ -177,7 +177,7 @@ public class BlockFactory
 		
 		public override BlockData create()
 		{
-			BombBlockData data				= new BombBlockData() as BombBlockData;
+			BombBlockData data				= new BombBlockData();
 			data.obj						= Object.Instantiate( prefab );
 			data.type						= BlockData.TYPE.BOMB;
 			data.life						= 1;
@@ -202,12 +202,12 @@ public class BlockFactory
 	{
 		if ( !init ){
 			factoryDic = new Dictionary<BlockData.TYPE, Factory>();
-			factoryDic.Add( BlockData.TYPE.NONE  , new NoneBlockFactory() as Factory );
-			factoryDic.Add( BlockData.TYPE.NORMAL, new NormalBlockFactory() as Factory );
-			factoryDic.Add( BlockData.TYPE.HARD  , new HardBlockFactory() as Factory );
-			factoryDic.Add( BlockData.TYPE.APPLE, new AppleBlockFactory() as Factory );
-			factoryDic.Add( BlockData.TYPE.GOLDEN_APPLE, new GoldenAppleBlockFactory() as Factory );
-			factoryDic.Add( BlockData.TYPE.BOMB, new BombBlockFactory() as Factory );
+			factoryDic.Add( BlockData.TYPE.NONE  , new NoneBlockFactory() );
+			factoryDic.Add( BlockData.TYPE.NORMAL, new NormalBlockFactory() );
+			factoryDic.Add( BlockData.TYPE.HARD  , new HardBlockFactory() );
+			factoryDic.Add( BlockData.TYPE.APPLE, new AppleBlockFactory() );
+			factoryDic.Add( BlockData.TYPE.GOLDEN_APPLE, new GoldenAppleBlockFactory() );
+			factoryDic.Add( BlockData.TYPE.BOMB, new BombBlockFactory() );
 		}
 		init = true;
 	}

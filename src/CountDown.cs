@@ -24,7 +24,7 @@ public class CountDown : MonoBehaviour {
 	public void SetTime(float time){
 		// The cast truncates toward zero, so 9.9 shows as 9.
 		int dispTime = (int)time;
-		if(dispTime <= 10){
+		if(dispTime <= COUNT_DOWN_TIME){
 			if(uiLabel){
 				uiLabel.text = dispTime.ToString();
 			}

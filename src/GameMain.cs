@@ -351,7 +351,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 		timeBtn.time = lifeTime;
 
 		// Count Down
-		if( (int)lifeTime <= 10 ) {
+		if( (int)lifeTime <= CountDown.COUNT_DOWN_TIME ) {
 			if( countDown.gameObject.activeSelf == false ) {
 				if (!feverMode){
 					bgm[2].Play();
@@ -404,7 +404,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 						feverMode = false;
 						stageCtrl.feverModeChange( feverMode );
 						// Goes back to countdown music if fever ends once the countdown shows.
-						if ((int)lifeTime <= 10){
+						if ((int)lifeTime <= CountDown.COUNT_DOWN_TIME){
 							bgm[2].Play();
 						}else{
 							bgm[0].Play();
@@ -468,7 +468,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 		}
 		// hamuketu is the number of lit icons (0 to 6); icon i-1 is lit when i <= hamuketu. Values
 		// above 6 light all icons without enabling the button, which needs exactly 6.
-		for( int i = 1; i <= 6; i++ ) {
+		for( int i = 1; i <= GameScore.hamuketuMax; i++ ) {
 			if( i <= GameScore.instance.hamuketu ) {
 				hamuketuGaugeIconList[ i - 1 ].SetActive( true );
 			} else {
@@ -476,7 +476,7 @@ public class GameMain : SingletonBehaviour<GameMain> {
 			}
 
 		}
-		if( GameScore.instance.hamuketu == 6 ) {
+		if( GameScore.instance.hamuketu == GameScore.hamuketuMax ) {
 
 			// When the gauge is full and no tutorial object exists, one is created only to guide a
 			// newly acquired skill, and it destroys itself after the skill is used.

@@ -431,7 +431,7 @@ public class skillSelect : MonoBehaviour {
 			foreach (KeyValuePair<string, UserData.UserSkill> pair in skillList) {
 				// Keys are compared with int.ToString() elsewhere, so they must be unpadded ("3",
 				// not "03").
-				list[i] = (string)pair.Key;
+				list[i] = pair.Key;
 				i++;
 			}
 
