@@ -76,8 +76,7 @@ public class AppleBox : MonoBehaviour {
 			animator.SetTrigger( "push" );
 			if( 0 < count ) {
 				ApplePicker applePicker = SingletonBehaviour<HomeMain>.Instance.applePicker;
-				GameObject obj = NGUITools.AddChild( applePicker.gameObject, prefab );
-				HomeApple harvestApple = obj.GetComponent<HomeApple>();
+				HomeApple harvestApple = NGUITools.AddChild( applePicker.gameObject, prefab ).GetComponent<HomeApple>();
 				
 				applePicker.Pick( harvestApple );
 				

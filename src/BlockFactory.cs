@@ -229,8 +229,6 @@ public class BlockFactory
 		}
 		
 		// Every call creates a new GameObject, except for NONE.
-		BlockData data = factoryDic[ in_type ].create();
-		
-		return data;
+		return factoryDic[ in_type ].create();
 	}
 }

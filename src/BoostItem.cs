@@ -162,9 +162,7 @@ public class BoostItem : MonoBehaviour
     /// </summary>
     private void setAppleCountText()
     {
-        int appleCredit = ResourceSingletonBehavior<BoostItemManager>.Instance.getAppleCredit();
-
-        chengText("appleCount", appleCredit.ToString());
+        chengText("appleCount", ResourceSingletonBehavior<BoostItemManager>.Instance.getAppleCredit().ToString());
 
         return;
     }
@@ -262,8 +260,7 @@ public class BoostItem : MonoBehaviour
 
     private void itemSetActiveByFalse()
     {
-        GameObject goItem = GameObject.Find("appleEmpty");
-        Object.Destroy(goItem);
+        Object.Destroy(GameObject.Find("appleEmpty"));
 
         Debug.Log(this.gameObject.name);
     }

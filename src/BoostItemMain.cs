@@ -17,8 +17,7 @@ public class BoostItemMain : SingletonBehaviour<BoostItemMain>
 			return;
 		}
 
-        GameObject camera = GameObject.Find("boostItem");
-        uiRoot = camera.GetComponent<UIRoot>();
+        uiRoot = GameObject.Find("boostItem").GetComponent<UIRoot>();
 
 		UserConfig.ConfigTutorial tutorial = ResourceSingletonBehavior<UserConfig>.Instance.Tutorial;
 

@@ -6,8 +6,7 @@ public class CountDown : MonoBehaviour {
 	
 	// Use this for initialization
 	private void Awake () {
-		Transform childObj = transform.FindChild("Label");
-		uiLabel = childObj.GetComponent<UILabel>();
+		uiLabel = transform.FindChild("Label").GetComponent<UILabel>();
 	}
 	// Use this for initialization
 	private void Start () {

@@ -58,8 +58,7 @@ public class ErrorRoot : MonoBehaviour {
 		{
 			for(int i = 0; i < current.childCount; i ++)
 			{
-				Transform child = current.GetChild(i);
-				DepthAdjust(child, errorCount);
+				DepthAdjust(current.GetChild(i), errorCount);
 			}
 		}
 		

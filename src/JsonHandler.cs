@@ -32,8 +32,7 @@ public class JsonHandler
 	public string Serialize<T> (T data) where T : class
 	{
 		// Thin wrapper over JsonFx. The type argument must be a class.
-		string jsonData = JsonWriter.Serialize (data);
-		return jsonData;
+		return JsonWriter.Serialize (data);
 	}
 	
 	// ---------------------------------------------------------------------
@@ -46,7 +45,6 @@ public class JsonHandler
 	public T Deserialize<T> (string json) where T : class
 	{
 		// JsonFx fills a new T from the JSON.
-		T data = JsonReader.Deserialize<T> (json);
-		return data;
+		return JsonReader.Deserialize<T> (json);
 	}
 }

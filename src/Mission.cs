@@ -77,8 +77,7 @@ public class Mission : ResourceSingletonBehavior<Mission>
 	/// The highest valid index is one less than the table length, so 28 targets give 27.
 	/// </summary>
 	private int getMissionMaxNo() {
-		int[] list = missionClearStatusList();
-		return list.Length - 1;
+		return missionClearStatusList().Length - 1;
 	}
 
 	private string getViewText( int type, bool result ){
@@ -145,21 +144,15 @@ public class Mission : ResourceSingletonBehavior<Mission>
 	}
 
 	private static string getMissionStr( int no ){
-		string[] list = missionList();
-		string text = list[no];
-		return text;
+		return missionList()[no];
 	}
 	
 	private static int getMissionClearStatus( int no ){
-		int[] list = missionClearStatusList();
-		int value = list[no];
-		return value;
+		return missionClearStatusList()[no];
 	}
 
 	private static int getMissionIncentive( int no ){
-		int[] list = missionIncentiveList();
-		int value = list[no];
-		return value;
+		return missionIncentiveList()[no];
 	}
 
 	// ミッションリスト

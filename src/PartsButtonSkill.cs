@@ -20,8 +20,7 @@ public class PartsButtonSkill : PartsButton {
 		boxCollider   = GetComponent<BoxCollider>();
 		// Needs a child "Batch" containing "BatchLabel"; a missing child throws here.
 		batch         = transform.FindChild("Batch").gameObject;
-		Transform obj = batch.transform.FindChild("BatchLabel");
-		batchLabel    = obj.GetComponent<UILabel>();
+		batchLabel    = batch.transform.FindChild("BatchLabel").GetComponent<UILabel>();
 	}
 	
 	void Update () {

@@ -158,13 +158,11 @@ public abstract class SceneTutorial : MonoBehaviour {
 			
 			if( this.uiRoot && prefab ){
 				if( isObjectPosition ){
-					Matrix4x4 mat = this.uiRoot.transform.worldToLocalMatrix;
-					position = mat.MultiplyVector( position );
+					position = this.uiRoot.transform.worldToLocalMatrix.MultiplyVector( position );
 				}
 				
 				this.popUp = NGUITools.AddChild( this.uiRoot.gameObject, prefab );
-				PartsPopUp script = this.popUp.GetComponent<PartsPopUp>();
-				script.SetUp( position + offset, text, isLeft, enableCollider );
+				this.popUp.GetComponent<PartsPopUp>().SetUp( position + offset, text, isLeft, enableCollider );
 			}
 		}
 	}

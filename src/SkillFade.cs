@@ -33,8 +33,7 @@ public class SkillFade : MonoBehaviour {
 		if( whiteFlag == true )
 		{
 			// Adds 0.0667 per 60 fps frame, about 4 per second, scaled by deltaTime.
-			float speed = 0.06666667f* Time.deltaTime / 0.016666668f;
-			col += speed;
+			col += 0.06666667f* Time.deltaTime / 0.016666668f;
 			
 			if( ResourceSingletonBehavior <Parameter>.Instance.skillEffectTime < col )
 			{

@@ -19,11 +19,9 @@ public class SkillSelectMain : SingletonBehaviour<SkillSelectMain> {
         // Sets the background music before the scene's UI is looked up.
         ResourceSingletonBehavior<PlaySound>.Instance.setBGM();
 
-        GameObject root = GameObject.Find("skillSelectRoot");
-        uiRoot = root.GetComponent<UIRoot>();
+        uiRoot = GameObject.Find("skillSelectRoot").GetComponent<UIRoot>();
 
-        GameObject obj = uiRoot.transform.FindChild("skill").gameObject;
-        skillSelectScript = obj.GetComponent<skillSelect>();
+        skillSelectScript = uiRoot.transform.FindChild("skill").gameObject.GetComponent<skillSelect>();
 
         UserConfig.ConfigTutorial tutorial = UserConfig.Instance.Tutorial;
         // The tutorial prefab is created while any of the three skill steps is still unsaved;

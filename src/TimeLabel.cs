@@ -25,8 +25,7 @@ public class TimeLabel : MonoBehaviour {
 		
         label = GetComponent<UILabel>();
 		
-		GameObject child = transform.FindChild("TimeLabelEffect").gameObject;
-		childLabel = child.GetComponent<UILabel>();
+		childLabel = transform.FindChild("TimeLabelEffect").gameObject.GetComponent<UILabel>();
 	}
 
 	// Use this for initialization

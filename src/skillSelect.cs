@@ -264,8 +264,7 @@ public class skillSelect : MonoBehaviour {
 	private void hideNewLabel(UIButton button){
 
 		this.setNew ();
-		UILabel lbl = (button.transform.FindChild("new")).GetComponent<UILabel>();
-		lbl.gameObject.SetActive (false);
+		(button.transform.FindChild("new")).GetComponent<UILabel>().gameObject.SetActive (false);
 	}
 	
 	/**
@@ -275,8 +274,7 @@ public class skillSelect : MonoBehaviour {
 
 		// Saves right away, so each selection writes the character data.
 		this.selectSkillID = skillID;
-		UserData.UserChara chara = ResourceSingletonBehavior<UserData>.Instance.GetSelectChara();
-		chara.skillID = this.selectSkillID;
+		ResourceSingletonBehavior<UserData>.Instance.GetSelectChara().skillID = this.selectSkillID;
 		ResourceSingletonBehavior<UserData>.Instance.SaveChara();
 	}
 	
@@ -326,8 +324,7 @@ public class skillSelect : MonoBehaviour {
 	 */
 	private int getDefultSkillID(){
 
-		UserData.UserChara chara = ResourceSingletonBehavior<UserData>.Instance.GetSelectChara();
-		return chara.skillID;
+		return ResourceSingletonBehavior<UserData>.Instance.GetSelectChara().skillID;
 	}
 	
 	/**

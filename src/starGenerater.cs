@@ -46,11 +46,9 @@ public class starGenerater : MonoBehaviour {
 
 	private void StarCreateFast(){//スター生成
 		GameObject spiner1 = Instantiate( star_yellow, new Vector3 (0, -400, 1), Quaternion.identity) as GameObject;
-		title_star s1 = spiner1.GetComponent<title_star>();
-		s1.SpeedUP();
+		spiner1.GetComponent<title_star>().SpeedUP();
 
 		GameObject spiner2 = Instantiate( star_blue, new Vector3 (0, -400, 1), Quaternion.identity) as GameObject;
-		title_star s2 = spiner2.GetComponent<title_star>();
-		s2.SpeedUP();
+		spiner2.GetComponent<title_star>().SpeedUP();
 	}
 }
