@@ -20,9 +20,9 @@ public class ApplePicker : MonoBehaviour {
 
 	void Update()
 	{
-		// The boxes accept input again only when nothing is held and the home tutorial state is 10
-		// or higher.
-		if (ResourceSingletonBehavior<UserConfig>.Instance.Tutorial.homeState >= 10 && pickedApple == null)
+		// The boxes accept input again only when nothing is held and the home tutorial has reached
+		// END.
+		if (ResourceSingletonBehavior<UserConfig>.Instance.Tutorial.homeState >= (int)HomeTutorial.STATE.END && pickedApple == null)
 		{
 			appleBox.boxCollider.enabled = true;
 			goldenAppleBox.boxCollider.enabled = true;

@@ -29,9 +29,9 @@ public class BoostItemMain : SingletonBehaviour<BoostItemMain>
 		}
 
 		bool isDirty = false;
-		// Home tutorial step 9 is moved to 10 once this screen is reached.
-		if ( tutorial.homeState == 9 ) {
-			tutorial.homeState = 10;
+		// Home tutorial step GUIDE_SKILL is moved to END once this screen is reached.
+		if ( tutorial.homeState == (int)HomeTutorial.STATE.GUIDE_SKILL ) {
+			tutorial.homeState = (int)HomeTutorial.STATE.END;
 			isDirty = true;
 		}
 

@@ -186,8 +186,8 @@ public class GameMain : SingletonBehaviour<GameMain> {
 		}
 
 		// スキル演出
-		if( tutorial.homeState == 9 ) {
-			tutorial.homeState = 10;
+		if( tutorial.homeState == (int)HomeTutorial.STATE.GUIDE_SKILL ) {
+			tutorial.homeState = (int)HomeTutorial.STATE.END;
 			tutorialSaveFlag = true;
 		}
 		// Turns on the skill guide in the game only after the skill was unlocked or newly acquired
@@ -324,8 +324,8 @@ public class GameMain : SingletonBehaviour<GameMain> {
 
 				UserConfig.ConfigTutorial tutorial = ResourceSingletonBehavior<UserConfig>.Instance.Tutorial;
 				bool tutorialSaveFlag = false;
-				if( tutorial.homeState == 0 ) {
-					tutorial.homeState = 1;
+				if( tutorial.homeState == (int)HomeTutorial.STATE.GUIDE_PLAY ) {
+					tutorial.homeState = (int)HomeTutorial.STATE.GAME_APPLE;
 					tutorialSaveFlag = true;
 				}
 				if( !tutorial.boostItemFlag ) {
