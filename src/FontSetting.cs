@@ -51,8 +51,8 @@ public class FontSetting : MonoBehaviour {
 			label.effectDistance = new Vector2(3f - 3f/70 * (50 - label.fontSize), 3f - 13f/280 * (50 - label.fontSize));
 			
 			if(createShadowChild){
-				// The copy carries this script too, so its createShadowChild is cleared to stop it from
-				// cloning itself again. The copy's own Start still runs later.
+				// The copy carries this script too, so its createShadowChild is cleared to stop it
+				// from cloning itself again. The copy's own Start still runs later.
 				children = NGUITools.AddChild(gameObject, gameObject);
 				childrenLabel = children.GetComponent<UILabel>();
 				childFontSetting = children.GetComponent<FontSetting>();
